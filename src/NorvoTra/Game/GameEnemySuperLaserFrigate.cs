@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
+using Microsoft.Xna.Framework.Storage;
+using FarseerGames.FarseerPhysics.Collisions;
+using FarseerGames.FarseerPhysics.Dynamics;
+using FarseerGames.FarseerPhysics;
+using FarseerGames.FarseerPhysics.Factories;
+using FarseerGames.FarseerPhysics.Collisions.Shapes;
+using FarseerGames.FarseerPhysics.Collisions.Algorithms;
+using NorvoTra.System;
+
+namespace NorvoTra.Game
+{
+    class GameEnemySuperLaserFrigate : GameEnemyObject
+    {
+        List<GameEnemySuperPart> parts = new List<GameEnemySuperPart>();
+        List<GameTurret> turrets = new List<GameTurret>();
+
+        public override void Initialize(PhysicsSimulator physicsSimulator, ContentManager content)
+        {
+            this.content = content;
+
+            box = content.Load<Texture2D>("Enemies/superlaserfrigate");
+            CreateBodyandGeomWith2DTextureGeom(physicsSimulator,20);
+            body.Position = Vector2.Zero;
+            body.LinearDragCoefficient = 1f;
+            geom.CollisionResponseEnabled = true;
+            geom.Tag = this;
+            geom.OnCollision += new Geom.CollisionEventHandler(Collide);
+            objectValue = 200;
+            movementSpeed = 400;
+            maxHealth = Health = 10000;
+
+            CreateParts();
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemySprayBullet(0), this, new Vector2(-10, -30));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemySprayBullet(1000), this, new Vector2(-10, 30));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemySprayBullet(0), this, new Vector2(10, -30));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemySprayBullet(1000), this, new Vector2(10, 30));
+            base.Initialize(physicsSimulator, content);
+        }
+
+        void CreateRod(Body body1, Body body2)
+        {
+            JointFactory.Instance.CreateRevoluteJoint(physicsSimulator, body1, body2, body2.Position);
+            JointFactory.Instance.CreateAngleLimitJoint(physicsSimulator, body1, body2, 0, 0);
+        }
+
+        protected void CreateParts()
+        {
+            GameEnemySuperPart part = new GameEnemySuperPart();
+            part.SetPartTexture("Enemies/laserPod");
+            GameEnemyManager.Instance.AddEnemy(part, Vector2.Zero, DeployTime);
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyLaser(), part, new Vector2(-10, 0));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyMagnet(), part, new Vector2(10, 0));
+            parts.Add(part);
+            
+            part = new GameEnemySuperPart();
+            part.SetPartTexture("Enemies/laserPod");
+            GameEnemyManager.Instance.AddEnemy(part, Vector2.Zero, DeployTime);
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyLaser(), part, new Vector2(-10, 0));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyMagnet(), part, new Vector2(10, 0));
+            parts.Add(part);
+
+            part = new GameEnemySuperPart();
+            part.SetPartTexture("Enemies/laserPod");
+            GameEnemyManager.Instance.AddEnemy(part, Vector2.Zero, DeployTime);
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyLaser(), part, new Vector2(-10, 0));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyMagnet(), part, new Vector2(10, 0));
+            parts.Add(part);
+
+            part = new GameEnemySuperPart();
+            part.SetPartTexture("Enemies/laserPod");
+            GameEnemyManager.Instance.AddEnemy(part, Vector2.Zero, DeployTime);
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyLaser(), part, new Vector2(-10, 0));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyMagnet(), part, new Vector2(10, 0));
+            parts.Add(part);
+
+            part = new GameEnemySuperPart();
+            part.SetPartTexture("Enemies/laserPod");
+            GameEnemyManager.Instance.AddEnemy(part, Vector2.Zero, DeployTime);
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyFlowerBullet(), part, new Vector2(0, 0));
+            parts.Add(part);
+        }
+
+        protected void CreateJoints()
+        {
+            parts[0].SetPosition(new Vector2(body.Position.X + 85, body.Position.Y + 50));
+            CreateRod(body, parts[0].Body);
+            parts[1].SetPosition(new Vector2(body.Position.X + 85, body.Position.Y - 50));
+            CreateRod(body, parts[1].Body);
+            parts[3].SetPosition(new Vector2(body.Position.X - 50, body.Position.Y - 100));
+            CreateRod(body,parts[3].Body);
+            parts[2].SetPosition(new Vector2(body.Position.X - 50, body.Position.Y + 100));
+            CreateRod(body, parts[2].Body);
+            parts[4].SetPosition(new Vector2(body.Position.X - 120, body.Position.Y));
+            CreateRod(body, parts[4].Body);
+        }
+
+        public override void Destroy()
+        {
+            base.Destroy();
+            Vector2 position;
+            for (int i = 0; i < 20; i++)
+            {
+                position = body.Position;
+                position.X += RandomManager.Instance.Random.Next(-box.Width / 2, box.Width / 2);
+                position.Y += RandomManager.Instance.Random.Next(-box.Height / 2, box.Height / 2);
+                ParticleManager.Instance.AddParticleExplosion(position, ExplosionType.Enemy, 600, Color.White);
+                ParticleManager.Instance.AddParticleExplosion(position, ExplosionType.SuperExplosion, 1000, Color.White);
+            }
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.SuperExplosion, 1000, Color.White);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.GodRay, 700, Color.White);
+            foreach (GameEnemySuperPart part in parts)
+            {
+                part.Destroy();
+            }
+        }
+
+        public override void Deploy()
+        {
+            if (!isDeploying)
+            {
+                CreateJoints();
+            }
+            base.Deploy();
+
+            float radius = Math.Max(box.Width, box.Height);
+            GameGumDropManager.Instance.ClearGumDropsWithinRadiusOf(body.Position, radius);
+        }
+
+        int distanceFromBase = 300;
+        float distanceToBase;
+        public override void Update(GameTime gameTime)
+        {
+            TurnTo(GameBase.Instance.GetPosition(),0.2f);
+            distanceToBase = Vector2.Distance(body.Position, GameBase.Instance.GetPosition());
+            if (distanceToBase > distanceFromBase)
+            {
+                ApplyForce(GetVectorFromRadian(rotationRadians)*movementSpeed);
+            }
+            else
+            {
+                ApplyForce(GetVectorFromRadian(rotationRadians) * -movementSpeed);
+            }
+            base.Update(gameTime);
+        }
+    }
+}

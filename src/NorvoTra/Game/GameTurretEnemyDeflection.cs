@@ -1,0 +1,54 @@
+using FarseerGames.FarseerPhysics;
+using FarseerGames.FarseerPhysics.Dynamics;
+using FarseerGames.FarseerPhysics.Collisions;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+namespace NorvoTra.Game
+{
+    /// <summary>
+    /// Turret class for turret that fires at the base
+    /// </summary>
+    class GameTurretEnemyDeflection : GameTurret
+    {
+        #region Methods
+        /// <summary>
+        /// Initializes the turret
+        /// </summary>
+        /// <param name="physicsSimulator">Reference to the physics simulator</param>
+        /// <param name="content">Reference to the content manager</param>
+        public override void Initialize (PhysicsSimulator physicsSimulator, ContentManager content)
+        {
+            this.content = content;
+            box = content.Load<Texture2D>("turret/turret");
+            Health = 10;
+            range = 1000f;
+            rateOfFire.MaxTime = 2500;
+        }
+
+        /// <summary>
+        /// Fires the Deflection Bullet towards the specified point
+        /// </summary>
+        /// <param name="target">The position to target</param>
+        public override void FireTowards(Vector2 target)
+        {
+            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyDeflection), position, target);
+        }
+
+        /// <summary>
+        /// Sets the target
+        /// </summary>
+        public override void SetTarget()
+        {
+            targetGameObject = GameBase.Instance;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using NorvoTra;
+using Microsoft.Xna.Framework.Graphics;
+
+#if WINDOWS || XBOX
+namespace NorvoTra
+{
+    /// <summary>
+    /// The main class.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (GameStart game = new GameStart())
+            {
+
+                foreach (GraphicsAdapter adapter in GraphicsAdapter.Adapters)
+                {
+                    GraphicsDeviceCapabilities caps = adapter.GetCapabilities(DeviceType.Hardware);
+                    // check if pixel shader 2.0 or above is supported
+                    if (caps.MaxPixelShaderProfile < ShaderProfile.PS_2_0)
+                    {
+                        throw new Exception("Your video card needs to be able to support Pixel Shader 2.0 and above");
+                    }
+                }
+
+                game.Run();
+            }
+        }
+    }
+}
+#endif
