@@ -151,7 +151,7 @@ namespace GameStateManagement
             byte fade = TransitionAlpha;
             
             //Start the sprite batch
-            spritebatch.Begin();
+            spritebatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             //render the background texture
             spritebatch.Draw(this.backgroundTexture, backgroundRectangle, new Color(fade, fade, fade));
@@ -185,10 +185,10 @@ namespace GameStateManagement
                                                             viewport.Height);
 
             //Start the sprite batch
-            spritebatch.Begin();
+            spritebatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             //render the background texture
-            spritebatch.Draw(this.backgroundTexture, backgroundRectangle, new Color(255, 255, 255, transitionAlpha));
+            spritebatch.Draw(this.backgroundTexture, backgroundRectangle, new Color(255, 255, 255, (int)transitionAlpha));
 
             //only update pachinko if avaliable
             if (this.isPachinko)

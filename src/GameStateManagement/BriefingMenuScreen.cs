@@ -106,7 +106,7 @@ namespace GameStateManagement
             descriptionPos.X += 100;
             descriptionPos.Y -= 20;
             
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Draw each menu entry in turn.
             for (int i = 0; i < menuEntries.Count; i++)
@@ -121,7 +121,7 @@ namespace GameStateManagement
 
             Vector2 tempTitlePos = font.MeasureString(menuTitle);
             titlePosition = new Vector2(descriptionPos.X, 50);
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             DrawLevelDescription(spriteBatch, descriptionPos);
 
@@ -130,7 +130,7 @@ namespace GameStateManagement
             tempTitlePos = font.MeasureString(text+mapDetails.WinCondition);
             titlePosition = new Vector2(descriptionPos.X, 100);
             titleOrigin = Vector2.Zero;
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             DrawText(text + mapDetails.WinCondition, titlePosition, titleColor, 0, titleOrigin, titleScale);
 
@@ -139,7 +139,7 @@ namespace GameStateManagement
 
             titlePosition = new Vector2(GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Width /3, 50);
             titleOrigin = Vector2.Zero;
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             DrawText(bigFont, mapDetails.Name, titlePosition, titleColor, 0, titleOrigin, titleScale);
 

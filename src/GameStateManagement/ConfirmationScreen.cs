@@ -123,7 +123,7 @@ namespace GameStateManagement
 
             Color color = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 spriteBatch.Draw(gradientTexture, textRect, color);
                 DrawText(font, message, textPosition, color, 0, Vector2.Zero, 1);
                 position.Y += 100;

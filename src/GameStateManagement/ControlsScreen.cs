@@ -101,10 +101,10 @@ namespace GameStateManagement
 
             // Tinting with TransitionAlpha makes the picture fade in and out with the screen's
             // transition.
-            Color backColor = new Color(255, 255, 255, TransitionAlpha);
+            Color backColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // Draw the background
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(backgroundTexture, Vector2.Zero, backColor);
 
             // Draw the menu entries in this screen.

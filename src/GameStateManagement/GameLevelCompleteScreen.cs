@@ -150,13 +150,13 @@ namespace GameStateManagement
             base.Draw(gameTime);
             string score = "Score: " + GameScoreManager.Instance.Score;
             Vector2 stringSize = font.MeasureString(score);
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(win, new Vector2(ResolutionManager.Instance.ScreenWidth / 2 - win.Width / 2, 50), Color.White);
 
             titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth/2, 150);
             titleOrigin = Vector2.Zero;
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             Vector2 drawPosition = titlePosition;
             drawPosition.X -= stringSize.X / 2;

@@ -150,7 +150,7 @@ namespace GameStateManagement
 
             base.Draw(gameTime);
 
-            this.spriteBatch.Begin();
+            this.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Centres the banner horizontally, 50 pixels from the top. On a 1280-wide screen, a
             // 400-wide texture starts at x = 640 - 200 = 440.

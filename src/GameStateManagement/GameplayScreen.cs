@@ -246,22 +246,22 @@ namespace GameStateManagement
             graphics.Clear(Color.Black);
 
             // Main Background
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.MoreDelayedTransform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, camera.MoreDelayedTransform);
             gameLevel.DrawMainBG(spriteBatch);       // non parallax background
             spriteBatch.End();
 
             // Far Parallax
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.DelayedTransform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.DelayedTransform);
             gameLevel.DrawCelestialBodies(spriteBatch);
             spriteBatch.End();
 
             // Upper Background
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState,camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.Transform);
             gameLevel.DrawUpperBG(spriteBatch);
             spriteBatch.End();
 
             // always on top
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, camera.Transform);
             gameLevel.DrawUpperBG(spriteBatch);
             enemyManager.Draw(spriteBatch);
             homeBase.Draw(spriteBatch);
@@ -271,7 +271,7 @@ namespace GameStateManagement
             spriteBatch.End();
 
             // Additive batch
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.Transform);
             projectileManager.Draw(spriteBatch);
             particleManager.Draw(spriteBatch);
             turretManager.DrawAdditive(spriteBatch);
@@ -279,7 +279,7 @@ namespace GameStateManagement
             spriteBatch.End();
 
             // HUD
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             hudManager.Draw(spriteBatch);
             fontManager.Draw(spriteBatch);
               

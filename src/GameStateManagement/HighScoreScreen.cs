@@ -74,7 +74,7 @@ namespace GameStateManagement
 
             Vector2 titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 50);
             Vector2 titleOrigin = Vector2.Zero;
-            Color titleColor = new Color(255, 255, 255, TransitionAlpha);
+            Color titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             titleOrigin.X = bigFont.MeasureString(message).X / 2;
             titlePosition.X = titlePosition.X - titleOrigin.X;
@@ -83,9 +83,9 @@ namespace GameStateManagement
 
             menuPosition.Y = 500;
 
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(bgTexture, new Vector2(350, 90), Color.White);
 
@@ -93,7 +93,7 @@ namespace GameStateManagement
 
             namePosition.X = namePosition.X + 30;
 
-            color = new Color(255, 255, 255, TransitionAlpha);
+            color = new Color(255, 255, 255, (int)TransitionAlpha);
             string s;
 
             for (int i = 0; i < 5; i++)

@@ -110,7 +110,7 @@ namespace GameStateManagement
             Vector2 position = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 50.0f);
             Vector2 vectorOrigin = Vector2.Zero;
 
-            Color fontColor = new Color(255, 255, 255, TransitionAlpha);
+            Color fontColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             vectorOrigin.X = bigFont.MeasureString(message).X / 2;
 
@@ -121,7 +121,7 @@ namespace GameStateManagement
             //offset so that the score list is better placed
             positionScore.X = positionScore.X + 30;
 
-            Color colorFlash = new Color(255, 255, 255, TransitionAlpha);
+            Color colorFlash = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // our "background"
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
@@ -129,7 +129,7 @@ namespace GameStateManagement
 
             
             //draw text
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 spriteBatch.Draw(bgTexture, new Vector2(350.0f, 90.0f), Color.White);
 
@@ -140,14 +140,14 @@ namespace GameStateManagement
                     //if this entry is the player's entry then we highlight it and show the name being typed instead of the default name
                     if (place - 1 == i)
                     {
-                        colorFlash = new Color(10, 10, 255, TransitionAlpha);
+                        colorFlash = new Color(10, 10, 255, (int)TransitionAlpha);
                         DrawText(bigFont, (i + 1).ToString() + ".", positionName, colorFlash);
 
                         textInputEntry.Draw(spriteBatch, bigFont, positionScore, colorFlash);
                     }
                     else
                     {
-                        colorFlash = new Color(255, 255, 255, TransitionAlpha);
+                        colorFlash = new Color(255, 255, 255, (int)TransitionAlpha);
                         DrawText(bigFont, (i + 1).ToString() + ".", positionName, colorFlash);
 
                         //our high score list

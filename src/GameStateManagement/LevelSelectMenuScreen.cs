@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.System;
 using NorvoTra.Game;
 
@@ -140,11 +141,11 @@ namespace GameStateManagement
 
                 if (selectedEntry >= 0 && MenuEntries[selectedEntry].GetType () == typeof (MenuEntryLevel))
                 {
-                    spriteBatch.Begin();
+                    spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                     titlePosition = new Vector2(400, 150);
                     titleOrigin = Vector2.Zero;
-                    titleColor = new Color(255, 255, 255, TransitionAlpha);
+                    titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
                     titlePosition.Y -= transitionOffset * 100;
 
                     DrawText(bigFont, (selectedEntry + 1).ToString () + ". " + menuEntries[selectedEntry].Text, titlePosition, titleColor, 0, titleOrigin, titleScale);

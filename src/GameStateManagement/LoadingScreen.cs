@@ -170,7 +170,7 @@ namespace GameStateManagement
                 textPosition.X += 2;
                 textPosition.Y += 2;
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 spriteBatch.DrawString(font, "Loading", textPosition, Color.Black);
                 spriteBatch.DrawString(font, "Loading", position, Color.White);
                 spriteBatch.End();

@@ -162,15 +162,19 @@ namespace GameStateManagement {
 			// Draws a black copy offset by 2 pixels with the screen's TransitionAlpha as a shadow,
 			// then the coloured text on top. The shadow therefore fades in step with the screen
 			// transition.
-			spriteBatch.DrawString(fontType, text, new Vector2(position.X + 2, position.Y + 2), new Color(0, 0, 0, TransitionAlpha),
+			spriteBatch.DrawString(fontType, text, new Vector2(position.X + 2, position.Y + 2), new Color(0, 0, 0, (int)TransitionAlpha),
 								   rotation, origin, scale, SpriteEffects.None, 0);
 
 			spriteBatch.DrawString(fontType, text, position, color, rotation, origin, scale, SpriteEffects.None, 0);
 		}
 
+		protected void DrawText(SpriteFont fontType, string text, Vector2 position, Color color) {
+			DrawText(fontType, text, position, color, 0, Vector2.Zero, 1);
+		}
+
 		protected void DrawText(string text, Vector2 position, Color color,
 								float rotation, Vector2 origin, float scale) {
-			spriteBatch.DrawString(font, text, new Vector2(position.X + 2, position.Y + 2), new Color(0, 0, 0, TransitionAlpha),
+			spriteBatch.DrawString(font, text, new Vector2(position.X + 2, position.Y + 2), new Color(0, 0, 0, (int)TransitionAlpha),
 								   rotation, origin, scale, SpriteEffects.None, 0);
 
 			spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, SpriteEffects.None, 0);
@@ -178,6 +182,8 @@ namespace GameStateManagement {
 
 		public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen) {
 			base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+			// Titles slide up as the screen transitions off, and down as it comes on.
+			transitionOffset = (float)Math.Pow(TransitionPosition, 2);
 			Reticule.Instance.SwitchReticule(ReticuleType.Menu);
 
 			for (int i = 0; i < menuEntries.Count; i++) {
@@ -207,7 +213,7 @@ namespace GameStateManagement {
 			// height plus 10 pixels below the previous one.
 			position = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 250);
 
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 			for (int i = 0; i < menuEntries.Count; i++) {
 				MenuEntry menuEntry = menuEntries[i];
@@ -223,7 +229,7 @@ namespace GameStateManagement {
 			// raised by transitionOffset times 100 pixels.
 			Vector2 size = font.MeasureString(menuTitle);
 			titlePosition = new Vector2((ResolutionManager.Instance.ScreenWidth / 2) - (size.X / 2), 50);
-			titleColor = new Color(255, 255, 255, TransitionAlpha);
+			titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
 			// Draw the menu title
 			titlePosition.Y -= transitionOffset * 100;

@@ -122,7 +122,7 @@ namespace GameStateManagement
             bg.Draw(gameTime, TransitionAlpha);
 
             base.Draw(gameTime);
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(paused, new Vector2(ResolutionManager.Instance.ScreenWidth / 2 - paused.Width / 2, 50), Color.White);
             // Paused has a 50 px spacing which is enough for all other screens

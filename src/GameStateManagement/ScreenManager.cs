@@ -350,13 +350,13 @@ namespace GameStateManagement
             // as ControlsScreen.Draw does.
             Viewport viewport = GraphicsDevice.Viewport;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // The alpha is cast to a byte, so callers pass 0 to 255; ControlsScreen passes two
             // thirds of its TransitionAlpha, for example 170 at full opacity.
             spriteBatch.Draw(blankTexture,
                              new Rectangle(0, 0, viewport.Width, viewport.Height),
-                             new Color(0, 0, 0, (byte)alpha));
+                             new Color(0, 0, 0, alpha));
 
             spriteBatch.End();
         }

@@ -45,8 +45,8 @@ namespace GameStateManagement
         public override void Draw(GameTime gameTime)
         {
             base.Draw(gameTime);
-            Color color = new Color(255, 255, 255, TransitionAlpha);
-            spriteBatch.Begin();
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(backgroundTexture, Vector2.Zero, color);
             spriteBatch.End();
         }

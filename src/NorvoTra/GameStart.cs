@@ -28,8 +28,6 @@ namespace NorvoTra
             screenManager.AddScreen(new SplashScreen());
 
             Components.Add(screenManager);
-        
-            base.Initialize();
 
             PlayerProfileManager.Instance.Inititialize();
         }

@@ -20,9 +20,8 @@ namespace NorvoTra
 
                 foreach (GraphicsAdapter adapter in GraphicsAdapter.Adapters)
                 {
-                    GraphicsDeviceCapabilities caps = adapter.GetCapabilities(DeviceType.Hardware);
-                    // check if pixel shader 2.0 or above is supported
-                    if (caps.MaxPixelShaderProfile < ShaderProfile.PS_2_0)
+                    // check if pixel shader 2.0 or above is supported (the Reach profile)
+                    if (!adapter.IsProfileSupported(GraphicsProfile.Reach))
                     {
                         throw new Exception("Your video card needs to be able to support Pixel Shader 2.0 and above");
                     }

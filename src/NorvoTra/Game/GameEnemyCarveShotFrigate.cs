@@ -46,13 +46,13 @@ namespace NorvoTra.Game
             // Right, and their second argument falls from 500 to 300 to 100 from top to bottom.
             GameTurretManager.Instance.AddTurret(new GameTurretEnemyShotgun(), this, new Vector2(0f, 0f));
 
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Left, 500), this, new Vector2(-10f, -40f));
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Left, 300), this, new Vector2(-10f, 0f));
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Left, 100), this, new Vector2(-10f, 40f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Left, 500), this, new Vector2(-10f, -40f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Left, 300), this, new Vector2(-10f, 0f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Left, 100), this, new Vector2(-10f, 40f));
 
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Right, 500), this, new Vector2(10f, -40f));
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Right, 300), this, new Vector2(10f, 0f));
-            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(NorvoTra.System.CarveDirection.Right, 100), this, new Vector2(10f, 40f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Right, 500), this, new Vector2(10f, -40f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Right, 300), this, new Vector2(10f, 0f));
+            GameTurretManager.Instance.AddTurret(new GameTurretEnemyCarveShot(CarveDirection.Right, 100), this, new Vector2(10f, 40f));
 
             // The base Initialize runs last, after the body, health and turrets are all in place.
             base.Initialize(physicsSimulator, content);

@@ -29,7 +29,7 @@ namespace NorvoTra.Game
 
             geom.CollisionResponseEnabled = true;
             geom.Tag = this;
-            geom.OnCollision += new CollisionEventHandler(Collide);
+            geom.OnCollision += new Geom.CollisionEventHandler(Collide);
 
             objectValue = 100;
             maxHealth = Health = 1000;

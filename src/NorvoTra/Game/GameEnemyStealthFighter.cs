@@ -66,7 +66,7 @@ namespace NorvoTra.Game
         {
             AvoidEnemies();
 
-            rotationRadians = GetRadianBetween2Vectors(body.Position, GamePlayer.Instance.Position);
+            rotationRadians = (float)GetRadianBetween2Vectors(body.Position, GamePlayer.Instance.Position);
 
             body.Rotation = rotationRadians;
 

@@ -36,7 +36,7 @@ namespace NorvoTra.Game
 
             geom.CollisionResponseEnabled = true;
             geom.Tag = this;
-            geom.OnCollision += new CollisionEventHandler(Collide);
+            geom.OnCollision += new Geom.CollisionEventHandler(Collide);
 
             base.Initialize(physicsSimulator, content);
 

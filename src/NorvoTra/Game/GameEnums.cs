@@ -72,5 +72,7 @@ namespace NorvoTra.Game
         Backward,
         Left,
         Right,
+        Front = Forward,
+        Rear = Backward,
     }
 }

@@ -310,7 +310,7 @@ namespace NorvoTra.Game {
                     return true;
                 }
 
-                if ( beam.Beam == BeamType.EnemyBeam ) {
+                if ( beam.Beam == BeamType.EnemyLaser ) {
                     return false;
                 }
 

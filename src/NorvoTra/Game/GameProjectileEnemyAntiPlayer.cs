@@ -43,7 +43,7 @@ namespace NorvoTra.Game
         {
             // The spark points in a random whole-degree direction from 0 to 359, converted to
             // radians, and takes the projectile's texture colour at alpha 150.
-            ParticleManager.Instance.AddParticleSpark(body.Position, MathHelper.ToRadians(RandomManager.Instance.Random.Next(0, 360)), new Color(this.textureColor.R, this.textureColor.G, this.textureColor.B, 150));
+            ParticleManager.Instance.AddParticleSpark(body.Position, MathHelper.ToRadians(RandomManager.Instance.Random.Next(0, 360)), new Color(this.textureColor.R, this.textureColor.G, this.textureColor.B, (byte)150));
 
 
             base.Explode();

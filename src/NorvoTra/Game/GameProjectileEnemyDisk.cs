@@ -23,7 +23,7 @@ namespace NorvoTra.Game
 
         public override void Explode()
         {
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 600, new Color(textureColor.R, textureColor.G, textureColor.B, 150));
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 600, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150));
 
             //destroy self
             Destroy();

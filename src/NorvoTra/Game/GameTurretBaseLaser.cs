@@ -14,7 +14,7 @@ namespace NorvoTra.Game {
         TimePair trackingTime = new TimePair(500);
         bool drawTracker = false;
         Vector2 target;
-        LineBrush connectionLineBrush = new LineBrush( 1, new Color((byte)0, (byte)0, (byte)255, 100) );
+        LineBrush connectionLineBrush = new LineBrush( 1, new Color((byte)0, (byte)0, (byte)255, (byte)100) );
 
 
         public TimePair ActiveTime {

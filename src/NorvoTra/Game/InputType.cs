@@ -16,5 +16,9 @@ namespace NorvoTra.Game
     {
         Keyboard,
         Controller,
+        // Keyboard and mouse play is one mode, which the code names in several ways.
+        Mouse = Keyboard, KeyboardMouse = Keyboard, None = Keyboard,
     }
+
+    internal static class GameInputType { public const InputType MouseKeyboard = InputType.Keyboard; }
 }

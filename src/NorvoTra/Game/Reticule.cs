@@ -69,7 +69,7 @@ namespace NorvoTra.Game
         {
             if (!isVisible) return;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(box, position, null, Color.White, rotation, new Vector2(box.Width / 2, box.Height / 2), 1, SpriteEffects.None, 0);
             spriteBatch.End();
         }

@@ -4,12 +4,6 @@ using Microsoft.Xna.Framework;
 
 namespace NorvoTra.System
 {
-    enum MusicState
-    {
-        Calm = 0,
-        Action = 1,
-        Hectic = 2
-    }
     class GameMusicStateManager
     {
         static readonly GameMusicStateManager instance;

@@ -49,7 +49,7 @@ namespace NorvoTra.System
             byte transparency = (byte)(255  - (255 * this.currentTime / this.maxLifeTime));
 
             //Apply the transparency and thickness
-            this.lineBrush.Color = new Color(255, 255, 255, transparency);
+            this.lineBrush.Color = new Color(255, 255, 255, (int)transparency);
             // Alpha and thickness both scale with the fraction of lifetime used. A quarter of the
             // way through, alpha is roughly 191 and thickness roughly 4, and both reach zero as
             // currentTime meets maxLifeTime.

@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using FarseerGames.FarseerPhysics;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using NorvoTra.Game;
+using NorvoTra.System;
+using Xunit;
+using XnaGame = Microsoft.Xna.Framework.Game;
+
+namespace NorvoTra.Tests
+{
+  /// <summary>
+  /// A window, its GraphicsDevice and the built Content, shared by the gameplay tests
+  /// (run them under Xvfb: xvfb-run -a dotnet test).
+  /// </summary>
+  public class GameplayFixture : IDisposable
+  {
+    public readonly XnaGame Game;
+
+    public GameplayFixture()
+    {
+      Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+      Game = new XnaGame();
+      new GraphicsDeviceManager(Game);
+      Game.Content.RootDirectory = Path.Combine(AppContext.BaseDirectory, "Content");
+      Game.RunOneFrame();
+    }
+
+    public void Dispose()
+    {
+      Game.Dispose();
+    }
+  }
+
+  /// <summary>
+  /// The weapons, enemies and power-ups of a running level, set up and stepped through the
+  /// game's managers in GameplayScreen's order.
+  /// </summary>
+  [Collection("Gameplay")]
+  public class GameplayTests : IClassFixture<GameplayFixture>
+  {
+    const int Frame = 16;
+
+    readonly ContentManager content;
+    PhysicsSimulator physics;
+
+    public GameplayTests(GameplayFixture fixture)
+    {
+      content = fixture.Game.Content;
+      // The level as GameplayScreen.LoadContent and GameLevelManager.LoadLevel start it: the base
+      // warps in at the origin and then launches the ship.
+      Environment.CurrentDirectory = AppContext.BaseDirectory;
+      physics = new PhysicsSimulator(Vector2.Zero);
+      GameTurretManager.Instance.Initialize(physics, content);
+      GamePlayer.Instance.Initialize(physics, content);
+      GameBase.Instance.Initialize(physics, content);
+      ParticleManager.Instance.Initialize(physics, content);
+      GameEnemyManager.Instance.Initialize(physics, content);
+      GameProjectileManager.Instance.Initialize(physics, content);
+      GameGumDropManager.Instance.Initialize(physics, content);
+      GameEnemyManager.Instance.ClearEnemies();
+      GameEnemyManager.Instance.IsAIEnabled = true;
+      GameProjectileManager.Instance.ClearProjectiles();
+      ParticleManager.Instance.ClearParticles();
+      ParticleManager.Instance.ClearEmmiters();
+      GameBase.Instance.EnableBase();
+      GamePlayer.Instance.EnablePlayer();
+      Run(1600);
+    }
+
+    /// <summary>
+    /// Steps the level as GameplayScreen.Update does.
+    /// </summary>
+    void Run(int milliseconds)
+    {
+      for (int time = 0; time < milliseconds; time += Frame)
+      {
+        GameTime gameTime = new GameTime(TimeSpan.FromMilliseconds(time), TimeSpan.FromMilliseconds(Frame));
+        GamePlayer.Instance.Update(gameTime);
+        GameBase.Instance.Update(gameTime);
+        GameProjectileManager.Instance.Update(gameTime);
+        GameEnemyManager.Instance.Update(gameTime);
+        GameGumDropManager.Instance.Update(gameTime);
+        physics.Update(Frame * 0.001f);
+        ParticleManager.Instance.Update(gameTime);
+        GameTurretManager.Instance.Update(gameTime);
+      }
+    }
+
+    /// <summary>
+    /// Puts an enemy into the level and runs until it has warped in.
+    /// </summary>
+    T Spawn<T>(Vector2 position) where T : GameEnemyObject, new()
+    {
+      T enemy = new T();
+      GameEnemyManager.Instance.AddEnemy(enemy, position, 0);
+      enemy.Deploy();
+      for (int i = 0; i < 300 && !enemy.IsDeployed; i++)
+        Run(Frame);
+      Assert.True(enemy.IsDeployed);
+      return enemy;
+    }
+
+    static T[] Shots<T>()
+    {
+      return GameProjectileManager.Instance.ProjectileList.Where(p => p.Active).OfType<T>().ToArray();
+    }
+
+    /// <summary>
+    /// Runs until a shot of type T is in flight.
+    /// </summary>
+    T[] RunUntilShot<T>(int milliseconds)
+    {
+      for (int time = 0; time < milliseconds && Shots<T>().Length == 0; time += Frame)
+        Run(Frame);
+      return Shots<T>();
+    }
+
+    static float Heading(GameObject shot)
+    {
+      return (float)Math.Atan2(shot.Body.LinearVelocity.Y, shot.Body.LinearVelocity.X);
+    }
+
+    static float DegreesBetween(float a, float b)
+    {
+      return Math.Abs(MathHelper.ToDegrees(MathHelper.WrapAngle(a - b)));
+    }
+
+    static IList Field(object owner, string name)
+    {
+      return (IList)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    [Fact]
+    public void SprayTurretFiresAFanOfFiveEnemyBulletsAfterItsFireOffset()
+    {
+      GameEnemyGumDrop host = Spawn<GameEnemyGumDrop>(GamePlayer.Instance.GetPosition() + new Vector2(0, 300));
+      // Fire offset 1500 of the 2000 ms fire timer: the first spray comes 500 ms after mounting.
+      GameTurretManager.Instance.AddTurret(new GameTurretEnemySprayBullet(1500), host, Vector2.Zero);
+
+      Run(400);
+      Assert.Empty(Shots<GameProjectileEnemyBullet>());
+      GameProjectileEnemyBullet[] fan = RunUntilShot<GameProjectileEnemyBullet>(300);
+
+      Assert.Equal(5, fan.Length);
+      for (int i = 1; i < 5; i++)
+        Assert.Equal(10, DegreesBetween(Heading(fan[i]), Heading(fan[i - 1])), 1);
+    }
+
+    [Fact]
+    public void CollectorBloomsARingOfEightOrbsWhenTheShipIsNear()
+    {
+      Spawn<GameEnemyCollector>(GamePlayer.Instance.GetPosition() + new Vector2(300, 0));
+
+      GameProjectileEnemyOrb[] ring = RunUntilShot<GameProjectileEnemyOrb>(4000);
+
+      Assert.Equal(8, ring.Length);
+      float[] headings = ring.Select(Heading).OrderBy(h => h).ToArray();
+      for (int i = 1; i < 8; i++)
+        Assert.Equal(45, DegreesBetween(headings[i], headings[i - 1]), 1);
+    }
+
+    [Fact]
+    public void LinkedBlasterFiresBaseBulletsThatHurtTheNearestEnemy()
+    {
+      Vector2 at = GamePlayer.Instance.GetPosition() + new Vector2(0, 100);
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(at + new Vector2(250, 0));
+      int health = enemy.Health;
+      GamePowerUp blaster = GameGumDropManager.Instance.AddPowerUp(at, new GamePowerUpAttack());
+
+      Run(500);
+      Assert.Empty(Shots<GameProjectileBaseBullet>());
+
+      blaster.ConnectToPlayer();
+      GameProjectileBaseBullet bullet = RunUntilShot<GameProjectileBaseBullet>(500).Single();
+      float toEnemy = (float)Math.Atan2(enemy.GetPosition().Y - bullet.GetPosition().Y, enemy.GetPosition().X - bullet.GetPosition().X);
+      Assert.True(DegreesBetween(Heading(bullet), toEnemy) < 5);
+
+      Run(1000);
+      Assert.True(enemy.Health < health);
+    }
+
+    [Fact]
+    public void BaseMissileTurretSendsSwarmMissilesAfterTheNearestEnemy()
+    {
+      GameTurretManager.Instance.AddTurret(new GameTurretBaseMissile(), GameBase.Instance, new Vector2(35, -20));
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(GameBase.Instance.GetPosition() + new Vector2(-600, 300));
+
+      GameProjectileSwarmMissle missile = RunUntilShot<GameProjectileSwarmMissle>(3000).First();
+      // Each 750 ms it turns towards the enemy, up to 15 degrees off.
+      Run(800);
+
+      float toEnemy = (float)Math.Atan2(enemy.GetPosition().Y - missile.GetPosition().Y, enemy.GetPosition().X - missile.GetPosition().X);
+      Assert.True(DegreesBetween(Heading(missile), toEnemy) <= 20);
+    }
+
+    [Fact]
+    public void EnemyMissileHomesOnTheBaseUntilReversed()
+    {
+      // Away from the ship, which launches along +X.
+      Spawn<GameEnemyMissileFrigate>(GameBase.Instance.GetPosition() + new Vector2(0, 900));
+      GameEnemyManager.Instance.IsAIEnabled = false;
+
+      // It leaves along the turret's facing and turns towards the base every 500 ms.
+      GameProjectileEnemyMissile missile = RunUntilShot<GameProjectileEnemyMissile>(3000).First();
+      Run(2000);
+      Vector2 toBase = GameBase.Instance.GetPosition() - missile.GetPosition();
+      Assert.True(DegreesBetween(Heading(missile), (float)Math.Atan2(toBase.Y, toBase.X)) < 5);
+
+      missile.DoTurnCoat();
+      Run(600);
+      GameEnemyObject nearest = GameEnemyManager.Instance.FindNearestEnemy(missile.GetPosition());
+      Vector2 toEnemy = nearest.GetPosition() - missile.GetPosition();
+      Assert.True(DegreesBetween(Heading(missile), (float)Math.Atan2(toEnemy.Y, toEnemy.X)) < 10);
+    }
+
+    [Fact]
+    public void LinkedGravityPowerUpPullsEnemiesIn()
+    {
+      Vector2 at = GamePlayer.Instance.GetPosition() + new Vector2(0, 100);
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(at + new Vector2(150, 0));
+      GamePowerUp gravity = GameGumDropManager.Instance.AddPowerUp(at, new GamePowerUpGravity());
+
+      Run(500);
+      float unlinked = Vector2.Distance(enemy.GetPosition(), gravity.GetPosition());
+      Assert.Equal(150, unlinked, 5);
+
+      gravity.ConnectToPlayer();
+      Run(1000);
+      Assert.True(Vector2.Distance(enemy.GetPosition(), gravity.GetPosition()) < unlinked - 20);
+    }
+
+    [Fact]
+    public void ShipTrailChainsLineSegmentsWhileSpewingAndBreaksWhenItStops()
+    {
+      ParticleEmitter trail = Field(ParticleManager.Instance, "emitters").OfType<ParticleEmitterLinePlayer>().Single();
+      IList particles = Field(ParticleManager.Instance, "particles");
+      GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(Frame));
+
+      trail.IsSpewing = true;
+      for (int i = 0; i < 4; i++)
+        ParticleManager.Instance.Update(frame);
+      ParticleLinePlayer[] line = particles.OfType<ParticleLinePlayer>().ToArray();
+      Assert.Equal(2, line.Length);
+      Assert.Same(line[0], line[1].PreviousParticle);
+
+      trail.IsSpewing = false;
+      ParticleManager.Instance.Update(frame);
+      ParticleManager.Instance.Update(frame);
+      trail.IsSpewing = true;
+      ParticleManager.Instance.Update(frame);
+      ParticleManager.Instance.Update(frame);
+      Assert.Null(particles.OfType<ParticleLinePlayer>().Last().PreviousParticle);
+    }
+  }
+}
