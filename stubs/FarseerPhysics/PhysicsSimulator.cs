@@ -73,13 +73,17 @@ namespace FarseerGames.FarseerPhysics
                 spring.Apply();
 
             // Velocities: forces, gravity and drag (drag integrated implicitly so any coefficient is stable).
+            // The forces are used up here; those applied from now on (collision handlers) act on the next step.
             foreach (Body b in stepBodies)
             {
-                if (!b.IsActive || b.IsStatic)
-                    continue;
-                Vector2 acceleration = b.force / b.mass + (b.IgnoreGravity ? Vector2.Zero : gravity);
-                b.LinearVelocity = (b.LinearVelocity + acceleration * dt) / (1 + b.LinearDragCoefficient / b.mass * dt);
-                b.AngularVelocity = (b.AngularVelocity + b.torque / b.inertia * dt) / (1 + b.RotationalDragCoefficient / b.inertia * dt);
+                if (b.IsActive && !b.IsStatic)
+                {
+                    Vector2 acceleration = b.force / b.mass + (b.IgnoreGravity ? Vector2.Zero : gravity);
+                    b.LinearVelocity = (b.LinearVelocity + acceleration * dt) / (1 + b.LinearDragCoefficient / b.mass * dt);
+                    b.AngularVelocity = (b.AngularVelocity + b.torque / b.inertia * dt) / (1 + b.RotationalDragCoefficient / b.inertia * dt);
+                }
+                b.force = Vector2.Zero;
+                b.torque = 0;
             }
 
             List<Pair> responses = Collide(stepGeoms);
@@ -107,8 +111,6 @@ namespace FarseerGames.FarseerPhysics
                     b.Position += b.LinearVelocity * dt;
                     b.Rotation += b.AngularVelocity * dt;
                 }
-                b.force = Vector2.Zero;
-                b.torque = 0;
             }
         }
 

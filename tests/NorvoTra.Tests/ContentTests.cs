@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GameLoader;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -27,8 +26,6 @@ namespace NorvoTra.Tests
   [Collection("Content")]
   public class ContentTests
   {
-    static readonly Assembly GameAssembly = typeof(LocalizationManager).Assembly;
-
     static ContentManager NewContent()
     {
       return new ContentManager(new GameServiceContainer(), "Content");
@@ -41,9 +38,8 @@ namespace NorvoTra.Tests
       LocalizationManager.Instance.Load("Language/English", content);
 
       // OptionsMenuScreen builds "menuInputType" + InputType.ToString().
-      Type inputType = GameAssembly.GetType("NorvoTra.Game.InputType");
-      IEnumerable<string> inputKeys = Enum.GetNames(inputType)
-        .Concat(Enum.GetValues(inputType).Cast<object>().Select(v => v.ToString()))
+      IEnumerable<string> inputKeys = Enum.GetNames(typeof(InputType))
+        .Concat(Enum.GetValues(typeof(InputType)).Cast<InputType>().Select(v => v.ToString()))
         .Select(name => "menuInputType" + name);
       string[] keys = { "menuPlayGame", "menuOptions", "menuQuitGame", "menuMainMenu", "menuContinue",
         "menuResumeGame", "menuRestartLevel", "menuYes", "menuNo", "menuResolution", "menuApply",
@@ -92,7 +88,7 @@ namespace NorvoTra.Tests
         Assert.NotEmpty(units);
         foreach (GameEnemyProceduralLoader unit in units)
         {
-          Type type = GameAssembly.GetType("NorvoTra.Game." + unit.EnemyType);
+          Type type = typeof(GameEnemyObject).Assembly.GetType("NorvoTra.Game." + unit.EnemyType);
           Assert.True(type != null && type.IsSubclassOf(typeof(GameEnemyObject)) && type.GetConstructor(Type.EmptyTypes) != null, unit.EnemyType);
           Assert.True(unit.EnemyValue >= 1, level + ": " + unit.EnemyType);
         }
@@ -103,22 +99,19 @@ namespace NorvoTra.Tests
     [Fact]
     public void AudioManager_OpensTheSoundBanksPlaysEveryCueAndEverySong()
     {
-      Type audioType = GameAssembly.GetType("NorvoTra.System.AudioManager");
       // The static constructor opens Content/Sound/Sounds.xgs, Sound Bank.xsb and Wave Bank.xwb.
-      object audio = audioType.GetProperty("Instance").GetValue(null);
-      MethodInfo play = audioType.GetMethod("Play");
+      AudioManager audio = AudioManager.Instance;
       foreach (string cue in new[] { "menu_select", "GD_Explosion3", "GD_Explosion4", "GD_Smash",
         "GD_SmashBig", "GD_CollectGumDrop", "GD_Energy_Whip", "GD_Hit" })
-        Assert.NotNull(play.Invoke(audio, new object[] { cue }));
+        Assert.NotNull(audio.Play(cue));
 
-      audioType.GetMethod("Initialize").Invoke(audio, new object[] { NewContent() });
-      MethodInfo playSong = audioType.GetMethod("PlayWMA");
+      audio.Initialize(NewContent());
       foreach (string song in Songs)
       {
-        playSong.Invoke(audio, new object[] { song, true });
+        audio.PlayWMA(song, true);
         Assert.Equal(MediaState.Playing, MediaPlayer.State);
       }
-      audioType.GetMethod("StopWMA").Invoke(audio, null);
+      audio.StopWMA();
     }
 
     // Songs: the menus', and the level music GameLevelManager hands to GameMusicStateManager.SetMusic.

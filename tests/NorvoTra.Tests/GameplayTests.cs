@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using FarseerGames.FarseerPhysics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -14,61 +15,37 @@ using XnaGame = Microsoft.Xna.Framework.Game;
 namespace NorvoTra.Tests
 {
   /// <summary>
-  /// A window, its GraphicsDevice and the built Content, shared by the gameplay tests
-  /// (run them under Xvfb: xvfb-run -a dotnet test).
-  /// </summary>
-  public class GameplayFixture : IDisposable
-  {
-    public readonly XnaGame Game;
-
-    public GameplayFixture()
-    {
-      Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
-      Game = new XnaGame();
-      new GraphicsDeviceManager(Game);
-      Game.Content.RootDirectory = Path.Combine(AppContext.BaseDirectory, "Content");
-      Game.RunOneFrame();
-    }
-
-    public void Dispose()
-    {
-      Game.Dispose();
-    }
-  }
-
-  /// <summary>
   /// The weapons, enemies and power-ups of a running level, set up and stepped through the
   /// game's managers in GameplayScreen's order.
   /// </summary>
   [Collection("Gameplay")]
-  public class GameplayTests : IClassFixture<GameplayFixture>
+  public class GameplayTests : IClassFixture<GameFixture>
   {
     const int Frame = 16;
 
     readonly ContentManager content;
     PhysicsSimulator physics;
 
-    public GameplayTests(GameplayFixture fixture)
+    public GameplayTests(GameFixture fixture)
     {
       content = fixture.Game.Content;
-      // The level as GameplayScreen.LoadContent and GameLevelManager.LoadLevel start it: the base
-      // warps in at the origin and then launches the ship.
-      Environment.CurrentDirectory = AppContext.BaseDirectory;
+      // The level as GameplayScreen.LoadContent starts it: the base warps in at the origin with
+      // its turrets, then launches the ship. The level's enemy waves and gum drops are left out.
       physics = new PhysicsSimulator(Vector2.Zero);
       GameTurretManager.Instance.Initialize(physics, content);
       GamePlayer.Instance.Initialize(physics, content);
       GameBase.Instance.Initialize(physics, content);
+      GameLevelManager.Instance.Initialize(physics, content, fixture.Game.GraphicsDevice);
+      FontManager.Instance.Initialize(content);
       ParticleManager.Instance.Initialize(physics, content);
       GameEnemyManager.Instance.Initialize(physics, content);
       GameProjectileManager.Instance.Initialize(physics, content);
       GameGumDropManager.Instance.Initialize(physics, content);
+      GameLevelManager.Instance.LoadLevel("maps/level1");
+      GameHUDManager.Instance.Initialize(content);
       GameEnemyManager.Instance.ClearEnemies();
       GameEnemyManager.Instance.IsAIEnabled = true;
-      GameProjectileManager.Instance.ClearProjectiles();
-      ParticleManager.Instance.ClearParticles();
-      ParticleManager.Instance.ClearEmmiters();
-      GameBase.Instance.EnableBase();
-      GamePlayer.Instance.EnablePlayer();
+      GameGumDropManager.Instance.ClearGumDrops();
       Run(1600);
     }
 
@@ -86,6 +63,7 @@ namespace NorvoTra.Tests
         GameEnemyManager.Instance.Update(gameTime);
         GameGumDropManager.Instance.Update(gameTime);
         physics.Update(Frame * 0.001f);
+        GameLevelManager.Instance.Update(gameTime);
         ParticleManager.Instance.Update(gameTime);
         GameTurretManager.Instance.Update(gameTime);
       }
@@ -98,7 +76,6 @@ namespace NorvoTra.Tests
     {
       T enemy = new T();
       GameEnemyManager.Instance.AddEnemy(enemy, position, 0);
-      enemy.Deploy();
       for (int i = 0; i < 300 && !enemy.IsDeployed; i++)
         Run(Frame);
       Assert.True(enemy.IsDeployed);
@@ -133,6 +110,25 @@ namespace NorvoTra.Tests
     static IList Field(object owner, string name)
     {
       return (IList)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    [Fact]
+    public void EveryEnemyClassWarpsInAndOpensFire()
+    {
+      // The classes the allowed-units lists may name (GameEnemyLoaderProcedural makes them by name),
+      // in a ring around the ship.
+      GameEnemyObject[] enemies = typeof(GameEnemyObject).Assembly.GetTypes()
+        .Where(type => type.BaseType == typeof(GameEnemyObject))
+        .Select((type, i) =>
+        {
+          GameEnemyObject enemy = (GameEnemyObject)Activator.CreateInstance(type);
+          GameEnemyManager.Instance.AddEnemy(enemy, GamePlayer.Instance.GetPosition() + 500 * new Vector2((float)Math.Cos(i), (float)Math.Sin(i)), 0);
+          return enemy;
+        }).ToArray();
+      Run(3000);
+
+      Assert.All(enemies, enemy => Assert.True(enemy.IsDeployed, enemy.GetType().Name));
+      Assert.NotEmpty(Shots<GameProjectileObjectEnemy>());
     }
 
     [Fact]
@@ -187,15 +183,18 @@ namespace NorvoTra.Tests
     [Fact]
     public void BaseMissileTurretSendsSwarmMissilesAfterTheNearestEnemy()
     {
-      GameTurretManager.Instance.AddTurret(new GameTurretBaseMissile(), GameBase.Instance, new Vector2(35, -20));
-      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(GameBase.Instance.GetPosition() + new Vector2(-600, 300));
+      // Behind the base, so the missile turret turns away from the grinders at its nose.
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(GameBase.Instance.GetPosition() + new Vector2(-600, 0));
+      Run(6000);
+      GameProjectileSwarmMissle missile = Shots<GameProjectileSwarmMissle>()
+        .OrderBy(m => Vector2.Distance(m.GetPosition(), GameBase.Instance.GetPosition())).First();
 
-      GameProjectileSwarmMissle missile = RunUntilShot<GameProjectileSwarmMissle>(3000).First();
-      // Each 750 ms it turns towards the enemy, up to 15 degrees off.
+      // The enemy jumps aside; each 750 ms the missile turns after it, up to 15 degrees off.
+      enemy.SetPosition(GameBase.Instance.GetPosition() + new Vector2(-300, 500));
       Run(800);
 
-      float toEnemy = (float)Math.Atan2(enemy.GetPosition().Y - missile.GetPosition().Y, enemy.GetPosition().X - missile.GetPosition().X);
-      Assert.True(DegreesBetween(Heading(missile), toEnemy) <= 20);
+      Vector2 toEnemy = enemy.GetPosition() - missile.GetPosition();
+      Assert.True(DegreesBetween(Heading(missile), (float)Math.Atan2(toEnemy.Y, toEnemy.X)) <= 20);
     }
 
     [Fact]
@@ -211,7 +210,9 @@ namespace NorvoTra.Tests
       Vector2 toBase = GameBase.Instance.GetPosition() - missile.GetPosition();
       Assert.True(DegreesBetween(Heading(missile), (float)Math.Atan2(toBase.Y, toBase.X)) < 5);
 
-      missile.DoTurnCoat();
+      // Its twin from the paired turret flies alongside; a reversed shot explodes on a hostile one.
+      foreach (GameProjectileEnemyMissile shot in Shots<GameProjectileEnemyMissile>())
+        shot.DoTurnCoat();
       Run(600);
       GameEnemyObject nearest = GameEnemyManager.Instance.FindNearestEnemy(missile.GetPosition());
       Vector2 toEnemy = nearest.GetPosition() - missile.GetPosition();
@@ -221,17 +222,19 @@ namespace NorvoTra.Tests
     [Fact]
     public void LinkedGravityPowerUpPullsEnemiesIn()
     {
+      // The base's link turret would tow the enemy.
+      GameTurretManager.Instance.TurretsCanFire(false);
       Vector2 at = GamePlayer.Instance.GetPosition() + new Vector2(0, 100);
-      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(at + new Vector2(150, 0));
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(at + new Vector2(200, 0));
       GamePowerUp gravity = GameGumDropManager.Instance.AddPowerUp(at, new GamePowerUpGravity());
 
       Run(500);
       float unlinked = Vector2.Distance(enemy.GetPosition(), gravity.GetPosition());
-      Assert.Equal(150, unlinked, 5);
+      Assert.Equal(200, unlinked, 5);
 
       gravity.ConnectToPlayer();
       Run(1000);
-      Assert.True(Vector2.Distance(enemy.GetPosition(), gravity.GetPosition()) < unlinked - 20);
+      Assert.True(Vector2.Distance(enemy.GetPosition(), gravity.GetPosition()) < unlinked - 10);
     }
 
     [Fact]

@@ -12,7 +12,9 @@ namespace NorvoTra.Tests
   /// console-services stand-in. The profile file lies in ApplicationData, which on
   /// this system is XDG_CONFIG_HOME: each test points it at a fresh test folder.
   /// Each new PlayerProfileManager stands for a fresh start of the game.
+  /// In the Gameplay collection, so that no other test reads the profile folder meanwhile.
   /// </summary>
+  [Collection("Gameplay")]
   public class ProfileTests : IDisposable
   {
     const string Level = "maps/level3";

@@ -11,28 +11,20 @@ using Xunit;
 namespace NorvoTra.Tests
 {
   /// <summary>
-  /// The screen system as the game drives it: a ScreenManager on the shared test window (GameplayFixture),
+  /// The screen system as the game drives it: a ScreenManager on the started game (GameFixture),
   /// stepped frame by frame with the real screens, GameInputManager and ResolutionManager.
   /// </summary>
   [Collection("Gameplay")]
-  public class ScreenTests : IClassFixture<GameplayFixture>
+  public class ScreenTests : IClassFixture<GameFixture>
   {
     const double Frame = 0.05;
 
     readonly Microsoft.Xna.Framework.Game game;
-    readonly GraphicsDeviceManager graphics;
     TimeSpan total;
 
-    public ScreenTests(GameplayFixture fixture)
+    public ScreenTests(GameFixture fixture)
     {
       game = fixture.Game;
-      graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
-      // What GameStart sets up before the screen manager runs.
-      Environment.CurrentDirectory = AppContext.BaseDirectory;
-      LocalizationManager.Instance.Load("Language/English", game.Content);
-      AudioManager.Instance.Initialize(game.Content);
-      ResolutionManager.Instance.Initialize(graphics, ScreenMode.tv720p);
-      GameInputManager.Instance.Initialize();
     }
 
     ScreenManager NewScreenManager(params GameScreen[] screens)

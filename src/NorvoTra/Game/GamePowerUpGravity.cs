@@ -1,8 +1,7 @@
 /*
- * A gravity power-up: while linked, it carries an attraction GameField that pulls everything
- * around it (enemies, their shots, gum drops) towards its centre, but not the player who tows it.
- * Each tick of use costs 5 objectValue. Update switches the field off whenever the power-up is not
- * linked, and Destroy switches it off for good.
+ * A gravity power-up: while linked, it pulls every enemy within its reach towards itself, so the
+ * player can tow enemies about. The pull acts on each call of PowerUpOverTime, and each trigger
+ * of the tick timer costs 5 objectValue.
  */
 using FarseerGames.FarseerPhysics;
 using Microsoft.Xna.Framework;
@@ -13,12 +12,25 @@ namespace NorvoTra.Game
 {
     class GamePowerUpGravity : GamePowerUp
     {
-        private GameField field = new GameField();
+        /// <summary>
+        /// How far the pull reaches
+        /// </summary>
+        private float pullRadius = 300;
+
+        /// <summary>
+        /// Force applied to each enemy within reach
+        /// </summary>
+        private float pullForce = 500;
 
         #region Over Time
         public override void PowerUpOverTime()
         {
-            field.Active = true;
+            foreach (GameObject enemy in gameEnemyManager.GetListOfEnemiesWithinRadiusOf(body.Position, pullRadius))
+            {
+                float bearing = (float)GetRadianBetween2Vectors(enemy.GetPosition(), body.Position);
+                enemy.ApplyForce(GetVectorFromRadian(bearing) * pullForce);
+            }
+
             // Each powerUpTicks trigger costs 5 points of objectValue, so 100 lasts 20 ticks.
             if (powerUpTicks.IsTriggered(true))
             {
@@ -43,32 +55,7 @@ namespace NorvoTra.Game
             geom.CollisionResponseEnabled = true;
             geom.Tag = this;
             geom.OnCollision += Collide;
-
-            field.Initialize(physicsSimulator, content, Color.Purple, 1000, 400, FieldType.Attraction);
-            field.IgnoreObject = GamePlayer.Instance;
         }
         #endregion
-
-        public override void Update(GameTime gameTime)
-        {
-            base.Update(gameTime);
-            if (!isLinked)
-            {
-                field.Active = false;
-            }
-            field.Update(gameTime, body.Position);
-        }
-
-        public override void Draw(SpriteBatch spriteBatch)
-        {
-            field.Draw(spriteBatch);
-            base.Draw(spriteBatch);
-        }
-
-        public override void Destroy()
-        {
-            base.Destroy();
-            field.Active = false;
-        }
     }
 }

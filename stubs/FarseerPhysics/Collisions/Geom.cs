@@ -12,7 +12,7 @@ using nkast.Aether.Physics2D.Common.ConvexHull;
 
 namespace FarseerGames.FarseerPhysics.Collisions
 {
-    public class Geom : IDisposable
+    public class Geom
     {
         /// <summary>Called for every step while this geom overlaps another; geometry1 is this geom.
         /// Returning false lets the pair pass through each other.</summary>

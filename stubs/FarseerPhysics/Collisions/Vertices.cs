@@ -11,9 +11,9 @@ namespace FarseerGames.FarseerPhysics.Collisions
 {
     public class Vertices : List<Vector2>
     {
-        public Vertices() { }
+        internal Vertices() { }
 
-        public Vertices(IEnumerable<Vector2> points) : base(points) { }
+        internal Vertices(IEnumerable<Vector2> points) : base(points) { }
 
         /// <summary>
         /// Traces the outline of the opaque pixels of a texture (packed colour data, alpha in the

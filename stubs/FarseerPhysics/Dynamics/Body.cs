@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework;
 
 namespace FarseerGames.FarseerPhysics.Dynamics
 {
-    public class Body : IDisposable
+    public class Body
     {
         #region Fields
 

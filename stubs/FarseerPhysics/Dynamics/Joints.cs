@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework;
 
 namespace FarseerGames.FarseerPhysics.Dynamics.Joints
 {
-    public class PinJoint : IDisposable
+    public class PinJoint
     {
         internal readonly Joint joint;
 

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 
 namespace FarseerGames.FarseerPhysics.Dynamics.Springs
 {
-    public class Spring : IDisposable
+    public class Spring
     {
         internal bool isDisposed;
 
