@@ -19,54 +19,10 @@ namespace NorvoTra.Tests
   /// game's managers in GameplayScreen's order.
   /// </summary>
   [Collection("Gameplay")]
-  public class GameplayTests : IClassFixture<GameFixture>
+  public class GameplayTests : LevelTestBase, IClassFixture<GameFixture>
   {
-    const int Frame = 16;
-
-    readonly ContentManager content;
-    PhysicsSimulator physics;
-
-    public GameplayTests(GameFixture fixture)
+    public GameplayTests(GameFixture fixture) : base(fixture.Game)
     {
-      content = fixture.Game.Content;
-      // The level as GameplayScreen.LoadContent starts it: the base warps in at the origin with
-      // its turrets, then launches the ship. The level's enemy waves and gum drops are left out.
-      physics = new PhysicsSimulator(Vector2.Zero);
-      GameTurretManager.Instance.Initialize(physics, content);
-      GamePlayer.Instance.Initialize(physics, content);
-      GameBase.Instance.Initialize(physics, content);
-      GameLevelManager.Instance.Initialize(physics, content, fixture.Game.GraphicsDevice);
-      FontManager.Instance.Initialize(content);
-      ParticleManager.Instance.Initialize(physics, content);
-      GameEnemyManager.Instance.Initialize(physics, content);
-      GameProjectileManager.Instance.Initialize(physics, content);
-      GameGumDropManager.Instance.Initialize(physics, content);
-      GameLevelManager.Instance.LoadLevel("maps/level1");
-      GameHUDManager.Instance.Initialize(content);
-      GameEnemyManager.Instance.ClearEnemies();
-      GameEnemyManager.Instance.IsAIEnabled = true;
-      GameGumDropManager.Instance.ClearGumDrops();
-      Run(1600);
-    }
-
-    /// <summary>
-    /// Steps the level as GameplayScreen.Update does.
-    /// </summary>
-    void Run(int milliseconds)
-    {
-      for (int time = 0; time < milliseconds; time += Frame)
-      {
-        GameTime gameTime = new GameTime(TimeSpan.FromMilliseconds(time), TimeSpan.FromMilliseconds(Frame));
-        GamePlayer.Instance.Update(gameTime);
-        GameBase.Instance.Update(gameTime);
-        GameProjectileManager.Instance.Update(gameTime);
-        GameEnemyManager.Instance.Update(gameTime);
-        GameGumDropManager.Instance.Update(gameTime);
-        physics.Update(Frame * 0.001f);
-        GameLevelManager.Instance.Update(gameTime);
-        ParticleManager.Instance.Update(gameTime);
-        GameTurretManager.Instance.Update(gameTime);
-      }
     }
 
     /// <summary>

@@ -13,51 +13,14 @@ namespace NorvoTra.Tests
   /// objects use them in a level, stepped in GameplayScreen's order (run under Xvfb).
   /// </summary>
   [Collection("Gameplay")]
-  public class PhysicsTests : IClassFixture<GameFixture>
+  public class PhysicsTests : LevelTestBase, IClassFixture<GameFixture>
   {
-    const int Frame = 16;
-
     // A clear stretch of level 1, away from the base and its grinders.
     static readonly Vector2 Spot = new Vector2(500, 500);
 
-    readonly PhysicsSimulator physics = new PhysicsSimulator(Vector2.Zero);
-
-    public PhysicsTests(GameFixture fixture)
+    public PhysicsTests(GameFixture fixture) : base(fixture.Game)
     {
-      // The level as GameplayScreen.LoadContent starts it.
-      GameTurretManager.Instance.Initialize(physics, fixture.Game.Content);
-      GamePlayer.Instance.Initialize(physics, fixture.Game.Content);
-      GameBase.Instance.Initialize(physics, fixture.Game.Content);
-      ParticleManager.Instance.Initialize(physics, fixture.Game.Content);
-      GameEnemyManager.Instance.Initialize(physics, fixture.Game.Content);
-      GameProjectileManager.Instance.Initialize(physics, fixture.Game.Content);
-      GameGumDropManager.Instance.Initialize(physics, fixture.Game.Content);
-      GameLevelManager.Instance.Initialize(physics, fixture.Game.Content, fixture.Game.GraphicsDevice);
-      GameLevelManager.Instance.LoadLevel("Maps/Level1");
-      GameHUDManager.Instance.Initialize(fixture.Game.Content);
-      GameEnemyManager.Instance.ClearEnemies();
-      GameGumDropManager.Instance.ClearGumDrops();
-      GameEnemyManager.Instance.IsAIEnabled = true;
       GameProjectileManager.Instance.ClearProjectiles();
-      GameBase.Instance.EnableBase();
-      GamePlayer.Instance.EnablePlayer();
-      Run(1600);
-    }
-
-    void Run(int milliseconds)
-    {
-      for (int time = 0; time < milliseconds; time += Frame)
-      {
-        GameTime gameTime = new GameTime(TimeSpan.FromMilliseconds(time), TimeSpan.FromMilliseconds(Frame));
-        GamePlayer.Instance.Update(gameTime);
-        GameBase.Instance.Update(gameTime);
-        GameProjectileManager.Instance.Update(gameTime);
-        GameEnemyManager.Instance.Update(gameTime);
-        GameGumDropManager.Instance.Update(gameTime);
-        physics.Update(Frame * 0.001f);
-        ParticleManager.Instance.Update(gameTime);
-        GameTurretManager.Instance.Update(gameTime);
-      }
     }
 
     /// <summary>
