@@ -176,6 +176,19 @@ namespace NorvoTra.Tests
     }
 
     [Fact]
+    public void CowardKilledInALevel_AddsItsValueToTheScoreOnce()
+    {
+      GameEnemyCoward coward = Spawn<GameEnemyCoward>(GamePlayer.Instance.GetPosition() + new Vector2(300, 0));
+      int score = GameScoreManager.Instance.Score;
+
+      coward.Health = 0;
+      GameEnemyManager.Instance.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(Frame)));
+
+      // Value 40 times 10, unlinked.
+      Assert.Equal(score + 400, GameScoreManager.Instance.Score);
+    }
+
+    [Fact]
     public void LinkedGravityPowerUpPullsEnemiesIn()
     {
       // The base's link turret would tow the enemy.

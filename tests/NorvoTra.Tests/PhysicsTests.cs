@@ -72,10 +72,10 @@ namespace NorvoTra.Tests
       Vector2 ship = Spot;
       GamePlayer.Instance.Body.Position = ship;
       GamePlayer.Instance.Body.LinearVelocity = Vector2.Zero;
-      GameGumDrop drop = GameGumDropManager.Instance.AddGumDrop(ship + new Vector2(0, 150), GumDropType.Small);
+      GameGumDrop drop = GameGumDropManager.Instance.AddGumDrop(ship + new Vector2(0, 350), GumDropType.Small);
       Run(300);
       GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileGumDropBullet), ship, drop.GetPosition());
-      Run(300);
+      Run(400);
       Assert.True(drop.IsLinked);
 
       Vector2 start = drop.GetPosition();

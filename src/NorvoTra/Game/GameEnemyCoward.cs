@@ -77,7 +77,6 @@ namespace NorvoTra.Game
                 ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
 
             }
-            base.Update(gameTime);
 
         }
 

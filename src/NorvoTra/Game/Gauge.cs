@@ -6,8 +6,8 @@ using NorvoTra.System;
 namespace NorvoTra.Game
 {
     /// <summary>
-    /// Objective progress gauge: how far Value has come towards MaxValue, shown as a bar at
-    /// its position on the screen.
+    /// Objective progress gauge: holds Value and MaxValue, its screen position and the bar
+    /// texture it loads.
     /// </summary>
     class Gauge
     {

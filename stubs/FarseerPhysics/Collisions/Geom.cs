@@ -109,25 +109,6 @@ namespace FarseerGames.FarseerPhysics.Collisions
         #endregion
     }
 
-    /// <summary>
-    /// Wrapper so that "new CollisionEventHandler(Collide)" (written without the Geom. prefix at two
-    /// call sites) converts to Geom.CollisionEventHandler.
-    /// </summary>
-    public class CollisionEventHandler
-    {
-        private readonly Geom.CollisionEventHandler handler;
-
-        public CollisionEventHandler(Geom.CollisionEventHandler handler)
-        {
-            this.handler = handler;
-        }
-
-        public static implicit operator Geom.CollisionEventHandler(CollisionEventHandler wrapper)
-        {
-            return wrapper.handler;
-        }
-    }
-
     /// <summary>One contact point of an overlapping pair.</summary>
     public class Contact
     {

@@ -33,7 +33,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Springs
 
         public float RestLength { get; set; }
 
-        /// <summary>Spring force (k times stretch, in force units) above which the spring breaks.</summary>
+        /// <summary>Largest spring error (the stretch, length minus RestLength, in pixels) the spring stands before it breaks.</summary>
         public float Breakpoint { get; set; } = float.MaxValue;
 
         public event EventHandler<EventArgs> Broke;
@@ -61,15 +61,15 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Springs
             if (length < 0.0001f)
                 return;
             Vector2 n = delta / length;
-            float springForce = SpringConstant * (length - RestLength);
-            if (Math.Abs(springForce) > Breakpoint)
+            float stretch = length - RestLength;
+            if (Math.Abs(stretch) > Breakpoint)
             {
                 isDisposed = true;
                 if (Broke != null)
                     Broke(this, EventArgs.Empty);
                 return;
             }
-            float force = springForce + DampingConstant * Vector2.Dot(body2.LinearVelocity - body1.LinearVelocity, n);
+            float force = SpringConstant * stretch + DampingConstant * Vector2.Dot(body2.LinearVelocity - body1.LinearVelocity, n);
             body1.ApplyForce(n * force);
             body2.ApplyForce(-n * force);
         }
