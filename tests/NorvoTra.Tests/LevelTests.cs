@@ -14,35 +14,15 @@ namespace NorvoTra.Tests
   /// GameFixture), loaded through GameLevelManager and stepped frame by frame.
   /// </summary>
   [Collection("Gameplay")]
-  public class LevelTests : IClassFixture<GameFixture>
+  public class LevelTests : ScreenTestBase, IClassFixture<GameFixture>
   {
-    const double Frame = 0.02;
-
-    readonly Microsoft.Xna.Framework.Game game;
-    TimeSpan total;
-
-    public LevelTests(GameFixture fixture)
+    public LevelTests(GameFixture fixture) : base(fixture, 0.02)
     {
-      game = fixture.Game;
     }
 
     ScreenManager StartLevel(string level)
     {
-      ScreenManager manager = new ScreenManager(game);
-      manager.Initialize();
-      manager.AddScreen(new GameplayScreen(level));
-      return manager;
-    }
-
-    void Run(ScreenManager manager, double seconds)
-    {
-      for (double time = 0; time < seconds - 0.001; time += Frame)
-      {
-        GameTime gameTime = new GameTime(total, TimeSpan.FromSeconds(Frame));
-        manager.Update(gameTime);
-        manager.Draw(gameTime);
-        total += TimeSpan.FromSeconds(Frame);
-      }
+      return NewScreenManager(new GameplayScreen(level));
     }
 
     [Fact]

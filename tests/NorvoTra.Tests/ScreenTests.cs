@@ -15,39 +15,10 @@ namespace NorvoTra.Tests
   /// stepped frame by frame with the real screens, GameInputManager and ResolutionManager.
   /// </summary>
   [Collection("Gameplay")]
-  public class ScreenTests : IClassFixture<GameFixture>
+  public class ScreenTests : ScreenTestBase, IClassFixture<GameFixture>
   {
-    const double Frame = 0.05;
-
-    readonly Microsoft.Xna.Framework.Game game;
-    TimeSpan total;
-
-    public ScreenTests(GameFixture fixture)
+    public ScreenTests(GameFixture fixture) : base(fixture, 0.05)
     {
-      game = fixture.Game;
-    }
-
-    ScreenManager NewScreenManager(params GameScreen[] screens)
-    {
-      ScreenManager manager = new ScreenManager(game);
-      manager.Initialize();
-      foreach (GameScreen screen in screens)
-        manager.AddScreen(screen);
-      return manager;
-    }
-
-    /// <summary>
-    /// Updates and draws the screens as the game loop does, for the given time.
-    /// </summary>
-    void Run(ScreenManager manager, double seconds)
-    {
-      for (double time = 0; time < seconds - 0.001; time += Frame)
-      {
-        GameTime gameTime = new GameTime(total, TimeSpan.FromSeconds(Frame));
-        manager.Update(gameTime);
-        manager.Draw(gameTime);
-        total += TimeSpan.FromSeconds(Frame);
-      }
     }
 
     static string Names(ScreenManager manager)
