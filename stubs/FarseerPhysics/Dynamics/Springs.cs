@@ -33,7 +33,8 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Springs
 
         public float RestLength { get; set; }
 
-        /// <summary>Largest spring error (the stretch, length minus RestLength, in pixels) the spring stands before it breaks.</summary>
+        /// <summary>Largest spring error (the stretch, length minus RestLength, in pixels) the spring
+        /// stands before it breaks.</summary>
         public float Breakpoint { get; set; } = float.MaxValue;
 
         public event EventHandler<EventArgs> Broke;
