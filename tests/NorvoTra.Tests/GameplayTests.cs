@@ -1,16 +1,11 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
-using FarseerGames.FarseerPhysics;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
 using NorvoTra.Game;
 using NorvoTra.System;
 using Xunit;
-using XnaGame = Microsoft.Xna.Framework.Game;
 
 namespace NorvoTra.Tests
 {
@@ -23,19 +18,6 @@ namespace NorvoTra.Tests
   {
     public GameplayTests(GameFixture fixture) : base(fixture.Game)
     {
-    }
-
-    /// <summary>
-    /// Puts an enemy into the level and runs until it has warped in.
-    /// </summary>
-    T Spawn<T>(Vector2 position) where T : GameEnemyObject, new()
-    {
-      T enemy = new T();
-      GameEnemyManager.Instance.AddEnemy(enemy, position, 0);
-      for (int i = 0; i < 300 && !enemy.IsDeployed; i++)
-        Run(Frame);
-      Assert.True(enemy.IsDeployed);
-      return enemy;
     }
 
     static T[] Shots<T>()

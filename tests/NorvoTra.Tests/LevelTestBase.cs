@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using NorvoTra.Game;
 using NorvoTra.System;
+using Xunit;
 
 namespace NorvoTra.Tests
 {
@@ -37,6 +38,19 @@ namespace NorvoTra.Tests
       GameEnemyManager.Instance.IsAIEnabled = true;
       GameGumDropManager.Instance.ClearGumDrops();
       Run(1600);
+    }
+
+    /// <summary>
+    /// Puts an enemy into the level and runs until it has warped in.
+    /// </summary>
+    protected T Spawn<T>(Vector2 position) where T : GameEnemyObject, new()
+    {
+      T enemy = new T();
+      GameEnemyManager.Instance.AddEnemy(enemy, position, 0);
+      for (int i = 0; i < 300 && !enemy.IsDeployed; i++)
+        Run(Frame);
+      Assert.True(enemy.IsDeployed);
+      return enemy;
     }
 
     protected void Run(int milliseconds)

@@ -28,11 +28,7 @@ namespace NorvoTra.Tests
     /// </summary>
     GameEnemyGumDrop StillEnemy(Vector2 position)
     {
-      GameEnemyGumDrop enemy = new GameEnemyGumDrop();
-      GameEnemyManager.Instance.AddEnemy(enemy, position, 0);
-      enemy.Deploy();
-      for (int i = 0; i < 300 && !enemy.IsDeployed; i++)
-        Run(Frame);
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(position);
       GameEnemyManager.Instance.IsAIEnabled = false;
       return enemy;
     }
