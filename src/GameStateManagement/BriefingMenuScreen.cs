@@ -170,6 +170,7 @@ namespace GameStateManagement
         }
         void goBackToLevelSelectMenu(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new LevelSelectMenuScreen());
         }
 

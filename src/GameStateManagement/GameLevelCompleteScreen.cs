@@ -39,10 +39,10 @@ namespace GameStateManagement
             MenuEntries.Add(quitGameMenuEntry);
             AudioManager.Instance.PlayWMA("Sound/Music/menu_win", true);
 
-            if (GamePlayer.Instance.TotalTimePlayed.Minutes < 10)
-                timeComplete = "0" + GamePlayer.Instance.TotalTimePlayed.Minutes + ":";
+            if (GamePlayer.Instance.TotalTimePlayed.TotalMinutes < 10)
+                timeComplete = "0" + (int)GamePlayer.Instance.TotalTimePlayed.TotalMinutes + ":";
             else
-                timeComplete = GamePlayer.Instance.TotalTimePlayed.Minutes + ":";
+                timeComplete = (int)GamePlayer.Instance.TotalTimePlayed.TotalMinutes + ":";
 
             if (GamePlayer.Instance.TotalTimePlayed.Seconds < 10)
                 timeComplete += "0" + GamePlayer.Instance.TotalTimePlayed.Seconds;
@@ -149,7 +149,7 @@ namespace GameStateManagement
             bg.Draw(gameTime,TransitionAlpha);
             base.Draw(gameTime);
             string score = "Score: " + GameScoreManager.Instance.Score;
-            Vector2 stringSize = font.MeasureString(score);
+            Vector2 stringSize = bigFont.MeasureString(score);
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(win, new Vector2(ResolutionManager.Instance.ScreenWidth / 2 - win.Width / 2, 50), Color.White);
@@ -159,28 +159,25 @@ namespace GameStateManagement
             titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             Vector2 drawPosition = titlePosition;
-            drawPosition.X -= stringSize.X / 2;
 
             titleOrigin.X = stringSize.X / 2;
             DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
 
             score = "Time Played: " + timeComplete;
-            stringSize = font.MeasureString(score);
+            stringSize = bigFont.MeasureString(score);
 
             titleOrigin.X = stringSize.X / 2;
             titlePosition.Y += 50;
             drawPosition = titlePosition;
-            drawPosition.X -= stringSize.X / 2;
 
             DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
 
             score = "Defense Percentage: " + (int)(GameScoreManager.Instance.DefensePercentage * 100) + "%";
-            stringSize = font.MeasureString(score);
+            stringSize = bigFont.MeasureString(score);
 
             titleOrigin.X = stringSize.X / 2;
             titlePosition.Y += 50;
             drawPosition = titlePosition;
-            drawPosition.X -= stringSize.X / 2;
 
             DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
             spriteBatch.End();

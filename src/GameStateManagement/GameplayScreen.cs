@@ -131,6 +131,7 @@ namespace GameStateManagement
 
         public override void UnloadContent()
         {
+            spriteBatch.Dispose();
             this.content.Unload();
         }
 

@@ -122,6 +122,7 @@ namespace GameStateManagement
 
         private void LoadGame(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new BriefingMenuScreen(((MenuEntry)sender).Data));
         }
 

@@ -147,7 +147,8 @@ namespace GameStateManagement {
 		}
 
 		protected virtual void OnSelectEntry(int entryIndex) {
-			menuEntries[selectedEntry].OnSelectEntry();
+			if (entryIndex < 0) return;
+			menuEntries[entryIndex].OnSelectEntry();
 		}
 
 		protected virtual void OnCancel() {
@@ -225,9 +226,9 @@ namespace GameStateManagement {
 				position.Y += menuEntry.GetHeight(this) + 10;
 			}
 
-			// The title is centred using the width of the regular font, placed at y = 50, and
-			// raised by transitionOffset times 100 pixels.
-			Vector2 size = font.MeasureString(menuTitle);
+			// The title is centred using the width of the big font it is drawn with, placed at
+			// y = 50, and raised by transitionOffset times 100 pixels.
+			Vector2 size = bigFont.MeasureString(menuTitle);
 			titlePosition = new Vector2((ResolutionManager.Instance.ScreenWidth / 2) - (size.X / 2), 50);
 			titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
 

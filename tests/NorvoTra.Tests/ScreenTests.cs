@@ -91,6 +91,45 @@ namespace NorvoTra.Tests
     }
 
     [Fact]
+    public void DeclinedBriefing_LeavesOneLevelSelect_HoweverOftenTheLevelIsOpened()
+    {
+      PlayerProfileManager.Instance.MapList = new List<string> { "maps/level1" };
+      ScreenManager manager = NewScreenManager(new BackgroundScreen("Menu/background", false), new LevelSelectMenuScreen());
+      Run(manager, 0.6);
+
+      for (int round = 0; round < 2; round++)
+      {
+        ((MenuScreen)manager.GetScreens().Last()).MenuEntries[0].OnSelectEntry(); // level 1
+        Run(manager, 0.6);
+        Assert.Equal("BackgroundScreen,BriefingMenuScreen", Names(manager));
+
+        ((MenuScreen)manager.GetScreens().Last()).MenuEntries[4].OnSelectEntry(); // Decline
+        Run(manager, 0.6);
+        Assert.Equal("BackgroundScreen,LevelSelectMenuScreen", Names(manager));
+      }
+    }
+
+    [Fact]
+    public void GamepadSelect_WhileNoEntryIsHighlighted_ChoosesNothing()
+    {
+      MainMenuScreen menu = new MainMenuScreen();
+      ScreenManager manager = NewScreenManager(menu);
+      Run(manager, 0.6);
+      menu.Update(new GameTime(), false, false); // in keyboard mode each update clears the highlight
+
+      GameInputManager.Instance.InputType = InputType.Controller;
+      try
+      {
+        menu.HandleInput(new InputState { CurrentGamePadState = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Buttons.A) });
+      }
+      finally
+      {
+        GameInputManager.Instance.InputType = InputType.Keyboard;
+      }
+      Assert.Same(menu, manager.GetScreens().Single());
+    }
+
+    [Fact]
     public void TypedCharacters_ReachTheNameEntry_AndControlKeysEditIt()
     {
       MenuInput nameEntry = new MenuInput { Active = true };
