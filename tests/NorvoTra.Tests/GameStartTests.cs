@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using FarseerGames.FarseerPhysics;
 using GameStateManagement;
+using Microsoft.Xna.Framework;
+using NorvoTra.Game;
 using Xunit;
 
 namespace NorvoTra.Tests
@@ -58,6 +61,30 @@ namespace NorvoTra.Tests
       Assert.IsType<BackgroundScreen>(screens[0]);
       Assert.IsType<MainMenuScreen>(screens.Last());
       Assert.All(screens.OfType<SplashScreen>(), splash => Assert.True(splash.IsExiting));
+    }
+
+    [Fact]
+    public void MenuBackgroundBall_WhoseTimeRunsOut_RestsInThePool()
+    {
+      // The menu background's falling balls, as its Pachinko steps them.
+      PhysicsSimulator physics = new PhysicsSimulator(new Vector2(0, 100));
+      PachinkoBallManager balls = PachinkoBallManager.Instance;
+      balls.Initialize(physics, game.Content);
+      balls.ClearPachinkoBalls();
+      balls.AddPachinkoBalls(new Vector2(600, -50), PachinkoBallType.Small, 100);
+      PachinkoBall ball = balls.PachinkoBallList.Single();
+
+      GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(20));
+      for (int time = 0; time < 1000; time += 20)
+      {
+        balls.Update(frame);
+        physics.Update(0.02f);
+      }
+
+      Assert.Empty(balls.PachinkoBallList);
+      Vector2 pooledAt = ball.GetPosition();
+      physics.Update(0.02f);
+      Assert.Equal(pooledAt, ball.GetPosition());
     }
   }
 }

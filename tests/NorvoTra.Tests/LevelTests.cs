@@ -66,6 +66,17 @@ namespace NorvoTra.Tests
       });
     }
 
+    [Fact]
+    public void WinConditionWithoutItsCount_IsShownAndNeverMet()
+    {
+      ScreenManager manager = StartLevel("maps/level1");
+      GameLevelManager.Instance.MapDetails.WinCondition = "Collect";
+      GamePlayer.Instance.AddDebrisCount(100);
+
+      Run(manager, 0.1);
+      Assert.False(GameLevelManager.Instance.PlayerWon);
+    }
+
     void WinsWhen(string level, Action<ScreenManager> reachGoal)
     {
       ScreenManager manager = StartLevel(level);

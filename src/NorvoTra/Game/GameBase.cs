@@ -405,8 +405,8 @@ namespace NorvoTra.Game
                 }
                 return false;
             }
-            else if (geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) || 
-                geometry2.Tag.GetType()==typeof(GameBaseGrinder))
+            else if (geometry2.Tag != null && (geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) || 
+                geometry2.Tag.GetType()==typeof(GameBaseGrinder)))
             {
                 return false;
             }

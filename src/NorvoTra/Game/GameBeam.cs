@@ -157,7 +157,7 @@ namespace NorvoTra.Game
                 {
                     // Determine direction we want to push them in; raygun-collecting ray is relative to its origin which is inverted from the player, so we need to calculate our own vector here
                     Vector2 movementVector = ((GameObject)geometry2.Tag).GetPosition() - GetRealPosition();
-                    if (movementVector.X != 0 && movementVector.Y != 0)
+                    if (movementVector != Vector2.Zero)
                     {
                         movementVector.Normalize();
                     }

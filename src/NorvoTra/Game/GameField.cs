@@ -217,7 +217,7 @@ namespace NorvoTra.Game
         {
             direction = gameObject.GetPosition() - body.Position;
 
-            if (direction.X != 0 && direction.Y != 0)
+            if (direction != Vector2.Zero)
             {
                 direction.Normalize();
             }
@@ -243,7 +243,7 @@ namespace NorvoTra.Game
         /// <returns>Always false</returns>
         public bool Collide(Geom geometry1, Geom geometry2, ContactList contactList)
         {
-            if (geometry2.Tag != ignoreObject && geometry2.Tag.GetType() != typeof(GameField) && geometry2.Tag.GetType () != typeof (GameBorder))
+            if (geometry2.Tag is GameObject && geometry2.Tag != ignoreObject && geometry2.Tag.GetType() != typeof(GameField) && geometry2.Tag.GetType () != typeof (GameBorder))
             {
                 ApplyForceToObject((GameObject)geometry2.Tag);
             }

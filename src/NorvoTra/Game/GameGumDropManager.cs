@@ -326,6 +326,7 @@ namespace NorvoTra.Game
                     }
                     gumDropPool.Insert(gumDropList[i]);
                     gumDropList.RemoveAt(i);
+                    i--;
                 }
                 else
                 {
@@ -339,6 +340,7 @@ namespace NorvoTra.Game
                 {
                     powerUpList[i].Destroy();
                     powerUpList.RemoveAt(i);
+                    i--;
                 }
                 else
                 {

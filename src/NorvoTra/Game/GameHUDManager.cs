@@ -210,13 +210,13 @@ namespace NorvoTra.Game
         {
             string message = "";
 
-            if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Collect"))
+            if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Collect") && GameLevelManager.Instance.MapDetails.WinCondition.Split(' ').Length > 1)
             {
                 string[] split = GameLevelManager.Instance.MapDetails.WinCondition.Split(' ');
                 int left = int.Parse(split[1]);
                 message =  GameLevelManager.Instance.MapDetails.WinCondition.Replace(split[1], (left - GamePlayer.Instance.GetDebrisCount()).ToString());
             }
-            else if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Survive"))
+            else if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Survive") && GameLevelManager.Instance.MapDetails.WinCondition.Split(' ').Length > 1)
             {
                 string[] split = GameLevelManager.Instance.MapDetails.WinCondition.Split(' ');
                 int left = int.Parse(split[1]);

@@ -199,19 +199,20 @@ namespace NorvoTra.Game
 
         /// <summary>
         /// The map's win condition: "Collect N ..." gum drops in the base, "Survive N ..." seconds
-        /// or "Destroy All ..." enemies.
+        /// or "Destroy All ..." enemies. A condition without its count is never met.
         /// </summary>
         bool IsObjectiveMet()
         {
             string winCondition = mapDetails.WinCondition;
+            string[] split = winCondition.Split(' ');
 
             if (winCondition.Contains("Collect"))
             {
-                return GamePlayer.Instance.GetDebrisCount() >= int.Parse(winCondition.Split(' ')[1]);
+                return split.Length > 1 && GamePlayer.Instance.GetDebrisCount() >= int.Parse(split[1]);
             }
             else if (winCondition.Contains("Survive"))
             {
-                return GamePlayer.Instance.TotalTimePlayed.TotalSeconds >= int.Parse(winCondition.Split(' ')[1]);
+                return split.Length > 1 && GamePlayer.Instance.TotalTimePlayed.TotalSeconds >= int.Parse(split[1]);
             }
             else if (winCondition.Contains("Destroy All"))
             {

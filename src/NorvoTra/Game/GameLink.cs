@@ -145,7 +145,7 @@ namespace NorvoTra.Game
                 beadProgress += beadSpeed;
                 beadVector = host1.GetPosition() - host2.GetPosition();
                 beadDistance = Vector2.Distance(host1.GetPosition(), host2.GetPosition());
-                if (beadVector.X != 0 && beadVector.Y != 0)
+                if (beadVector != Vector2.Zero)
                 {
                     beadVector.Normalize();
                 }

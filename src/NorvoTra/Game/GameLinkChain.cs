@@ -27,8 +27,8 @@ namespace NorvoTra.Game
             this.drawField2 = drawField2;
 
             chain = ComplexFactory.Instance.CreateChain(physicsSimulator,
-                                        new Vector2(0, 0),
-                                        new Vector2(0, 100),
+                                        host1.Body.Position,
+                                        host2.Body.Position,
                                         10,
                                         .01f,
                                         998,

@@ -881,7 +881,7 @@ namespace NorvoTra.Game
     {
       EnableControls();
       body.LinearVelocity = new Vector2(500, 0);
-      GameInputManager.Instance.ContollerCursorPosition = new Vector2(0, 0);
+      GameInputManager.Instance.ContollerCursorPosition = screenCenter;
       isVisible = true;
       Reticule.Instance.IsVisible = true;
       smash.ConnectToPlayer();

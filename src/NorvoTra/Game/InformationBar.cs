@@ -55,6 +55,7 @@ namespace NorvoTra.Game
         {
             hudBG.Draw(spriteBatch, new Color(255, 255, 255, 150));
             brush.Draw(spriteBatch, startPosition, endPosition, colorVal);
+            hudIcon.Draw(spriteBatch);
             FontManager.Instance.DisplayGameText(text, textPosition,
                      1, Justification.Center,
                      new Color(255, 255, 255, 200));

@@ -149,6 +149,8 @@ namespace NorvoTra.Game
         {
             ParticleManager.Instance.AddParticleExplosion(this.body.Position, ExplosionType.Sphere, 600, Color.White);
             Active = false;
+            this.body.Enabled = false;
+            this.geom.CollisionResponseEnabled = false;
         }
 
         public void Dispose()

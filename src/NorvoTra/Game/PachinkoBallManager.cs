@@ -155,6 +155,7 @@ namespace NorvoTra.Game
                     pachinkoBallList[i].Destroy();
                     pool.Push(pachinkoBallList[i]);
                     pachinkoBallList.RemoveAt(i);
+                    i--;
                 }
                 else
                     pachinkoBallList[i].Update(gameTime);
