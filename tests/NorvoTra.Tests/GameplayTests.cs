@@ -158,6 +158,93 @@ namespace NorvoTra.Tests
     }
 
     [Fact]
+    public void ShotgunVolley_ScattersEachPelletAboutTheLineToTheTarget()
+    {
+      GameTurretEnemyShotgun shotgun = new GameTurretEnemyShotgun();
+      Vector2 at = new Vector2(500, 500);
+      shotgun.SetPosition(at);
+
+      for (int volley = 0; volley < 10; volley++)
+      {
+        GameProjectileManager.Instance.ClearProjectiles();
+        shotgun.FireTowards(at + new Vector2(300, 0));
+        GameProjectileEnemyShotgun[] pellets = Shots<GameProjectileEnemyShotgun>();
+        Assert.Equal(3, pellets.Length);
+        Assert.All(pellets, pellet => Assert.True(DegreesBetween(Heading(pellet), 0) <= 45));
+      }
+    }
+
+    [Fact]
+    public void BaseTurrets_SitTheirOffsetAwayFromTheBase_AlsoWhenItIsUnturned()
+    {
+      GameBase.Instance.Body.Rotation = 0;
+      GameTurretManager.Instance.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(Frame)));
+
+      // Mounted at (0,70), (0,30), (-35,-20), (35,-20) and (0,-55).
+      Assert.Equal(new[] { 70, 30, 40, 40, 55 },
+        GameBase.Instance.TurretList.Select(t => (int)Math.Round(Vector2.Distance(t.GetPosition(), GameBase.Instance.GetPosition()))));
+    }
+
+    [Fact]
+    public void NearestSearches_CountTheFirstListedAndNeverTheIgnored()
+    {
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(new Vector2(500, 500));
+      Assert.Null(GameEnemyManager.Instance.FindNearestEnemy(Vector2.Zero, enemy, out float _));
+
+      // The only shot of its side is the first in the list.
+      Vector2 from = new Vector2(-500, 500);
+      foreach (Type shot in new[] { typeof(GameProjectileBullet), typeof(GameProjectileEnemyBullet) })
+      {
+        GameProjectileManager.Instance.ClearProjectiles();
+        GameProjectileManager.Instance.AddProjectile(shot, from + new Vector2(0, 100), from + new Vector2(0, 200));
+        float distance;
+        if (shot == typeof(GameProjectileBullet))
+          GameProjectileManager.Instance.FindNearestPlayerProjectile(from, out distance);
+        else
+          GameProjectileManager.Instance.FindNearestEnemyProjectile(from, out distance);
+        Assert.Equal(101, distance, 0);
+      }
+    }
+
+    [Fact]
+    public void HomingShotsFiredWithNoEnemyAbout_TurnOnTheFirstToAppear()
+    {
+      GameProjectileManager.Instance.ClearProjectiles();
+      Vector2 at = new Vector2(-500, 500);
+      GameProjectileObject missile = GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileMissile), at, at + new Vector2(0, -100));
+      GameProjectileObjectEnemy reversed = (GameProjectileObjectEnemy)GameProjectileManager.Instance.AddProjectile(
+        typeof(GameProjectileEnemySwarmMissle), at + new Vector2(100, 0), at + new Vector2(100, -100));
+      reversed.DoTurnCoat();
+      Run(100);
+
+      GameEnemyGumDrop enemy = Spawn<GameEnemyGumDrop>(at + new Vector2(600, 0));
+      GameEnemyManager.Instance.IsAIEnabled = false;
+      Run(800);
+
+      foreach (GameProjectileObject shot in new[] { missile, reversed })
+      {
+        Vector2 toEnemy = enemy.GetPosition() - shot.GetPosition();
+        Assert.True(DegreesBetween(Heading(shot), (float)Math.Atan2(toEnemy.Y, toEnemy.X)) <= 20, shot.GetType().Name);
+      }
+    }
+
+    [Fact]
+    public void SwarmMissileTakenFromThePoolAgain_FliesItsFullLife()
+    {
+      GameProjectileManager.Instance.ClearProjectiles();
+      Vector2 at = new Vector2(-900, -900);
+      GameProjectileObject first = GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemySwarmMissle), at, at + new Vector2(100, 0));
+      Run(3000);
+      first.Explode();
+      Run(Frame);
+
+      GameProjectileObject again = GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemySwarmMissle), at, at + new Vector2(100, 0));
+      Assert.Same(first, again);
+      Run(2500);
+      Assert.True(again.Active);
+    }
+
+    [Fact]
     public void CowardKilledInALevel_AddsItsValueToTheScoreOnce()
     {
       GameEnemyCoward coward = Spawn<GameEnemyCoward>(GamePlayer.Instance.GetPosition() + new Vector2(300, 0));

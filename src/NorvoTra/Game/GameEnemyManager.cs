@@ -213,11 +213,11 @@ namespace NorvoTra.Game
             {
                 if (enemies[i].IsDeployed)
                 {
-                    hasEnemy = true;
                     distance = Vector2.Distance(enemies[i].GetPosition(),
                         position);
                     if (distance < nearest && ignoreThisObject != enemies[i])
                     {
+                        hasEnemy = true;
                         nearest = distance;
                         target = enemies[i];
                     }
@@ -275,6 +275,7 @@ namespace NorvoTra.Game
                 if (!enemies[iEnemy].Active)
                 {
                     enemies.RemoveAt(iEnemy);
+                    iEnemy--;
                     enemiesKilled++;
                 }
                 else if (enemies[iEnemy].IsDeployed)

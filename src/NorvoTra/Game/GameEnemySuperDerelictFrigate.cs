@@ -92,6 +92,10 @@ namespace NorvoTra.Game
             }
             ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.SuperExplosion, 1000, Color.White);
             ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.GodRay, 700, Color.White);
+            foreach (GameEnemySuperPart part in parts)
+            {
+                part.Destroy();
+            }
         }
 
         public override void Deploy()
@@ -109,7 +113,7 @@ namespace NorvoTra.Game
         public override void Update(GameTime gameTime)
         {
             Vector2 dirToBase = Vector2.Zero - Body.Position;
-            if (dirToBase.X != 0 && dirToBase.Y != 0)
+            if (dirToBase != Vector2.Zero)
             {
                 dirToBase.Normalize();
                 ApplyForce(dirToBase * 100);

@@ -117,6 +117,8 @@ namespace NorvoTra.Game
             particleEmitter = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterLine(this, Vector2.Zero, 1, new Color(255, 5, 5, 220), 500));
             particleEmitter.SpewInterval = 10;
             damage = 5;
+            lifeTime.Reset();
+            noEnemy = false;
         }
 
         /// <summary>
@@ -175,10 +177,7 @@ namespace NorvoTra.Game
                     enemyTarget = GamePlayer.Instance;
                 }
 
-                if (enemyTarget == null)
-                {
-                    noEnemy = true;
-                }
+                noEnemy = enemyTarget == null;
             }
 
             if (updateFrequency.IsTriggered(true) && noEnemy == false)

@@ -202,7 +202,7 @@ namespace NorvoTra.Game
             float shortestDistance = float.MaxValue;
             distance = 0;
 
-            for (int i = 1; i < projectiles.Count; i++)
+            for (int i = 0; i < projectiles.Count; i++)
             {
                 //is this a non-player projectile?
                 if (projectiles[i].GetType().BaseType != typeof(GameProjectileObjectPlayer))
@@ -254,7 +254,7 @@ namespace NorvoTra.Game
             float shortestDistance = float.MaxValue;
             distance = 0;
 
-            for (int i = 1; i < projectiles.Count; i++)
+            for (int i = 0; i < projectiles.Count; i++)
             {
                 //is this a non-enemy projectile?
                 if (projectiles[i].GetType().BaseType != typeof(GameProjectileObjectEnemy))
@@ -362,6 +362,7 @@ namespace NorvoTra.Game
                 {
                     projectilePool.Insert((GameProjectileObject)projectiles[i]);
                     projectiles.RemoveAt(i);
+                    i--;
                     continue;
                 }
 

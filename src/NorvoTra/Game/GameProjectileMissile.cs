@@ -57,6 +57,7 @@ namespace NorvoTra.Game
             particleEmitter2 = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterExplosion(this, Vector2.Zero, 30, ExplosionType.CrescentSmall, 500));
             particleEmitter = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterLine(this, Vector2.Zero, 1, new Color(40, 25, 235, 150), 0));
             damage = 20;
+            lifeTime.Reset();
         }
 
         public override void FireTowards(Vector2 target)
@@ -75,6 +76,7 @@ namespace NorvoTra.Game
             body.LinearVelocity = vectorBearing;
             body.AngularVelocity = angularVelocity;
             enemyTarget = GameEnemyManager.Instance.FindNearestEnemy(body.Position);
+            noEnemy = enemyTarget == null;
         }
 
         public override void Update(GameTime gameTime)
@@ -90,10 +92,7 @@ namespace NorvoTra.Game
             if (enemyTarget == null || !enemyTarget.Active)
             {
                 enemyTarget = GameEnemyManager.Instance.FindNearestEnemy(body.Position);
-                if (enemyTarget == null)
-                {
-                    noEnemy = true;
-                }
+                noEnemy = enemyTarget == null;
             }
 
             if (updateFrequency.IsTriggered(true) &&

@@ -190,7 +190,7 @@ namespace NorvoTra.Game {
 			//Update Position
 			float turretOffSetMagnitude = Vector2.Distance(Vector2.Zero, turretOffSet);
 			Vector2 direction = RotateVectorByRadian(turretOffSet, host.GetRotation());
-			if (direction.X != 0 && direction.Y != 0) direction.Normalize();
+			if (direction != Vector2.Zero) direction.Normalize();
 			position = host.GetPosition() + direction * turretOffSetMagnitude;
 			if (targetGameObject != null) {
 				distanceFromTarget = Vector2.Distance(position, targetGameObject.GetPosition());

@@ -39,8 +39,7 @@ namespace NorvoTra.Game
 
         public override void FireTowards(Vector2 target)
         {
-            // target is reassigned inside the loop, so from the second pellet on, the base angle
-            // points at the previous pellet's aim point rather than the original target.
+            // Each pellet is turned off the line to the target by its own roll.
             for (int index = 0; index < 3; index++)
             {
                 //Grab the rotation
@@ -50,13 +49,13 @@ namespace NorvoTra.Game
                 // from -45 to 44.
                 this.shotRotation += MathHelper.ToRadians((float)RandomManager.Instance.Random.Next(-45, 45));
                 
-                // The new aim point is 100 times the direction vector away from the turret. For
+                // The pellet's aim point is 100 times the direction vector away from the turret. For
                 // example, a base angle of 0 with a roll of 30 sends the pellet along 30 degrees.
-                target = this.position + (this.GetVectorFromRadian(this.shotRotation) * 100.0f);
+                Vector2 pelletTarget = this.position + (this.GetVectorFromRadian(this.shotRotation) * 100.0f);
                 
                 
                 //Fire a shotgun projectile towards this target
-                GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyShotgun), this.position, target);
+                GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyShotgun), this.position, pelletTarget);
             }
             
 

@@ -30,7 +30,7 @@ namespace NorvoTra.Game
             this.Health = 10;
             this.range = 1000f;
             alpha = 255;
-            down = false;
+            down = true;
         }
 
         public override void FireEvent()
