@@ -71,6 +71,16 @@ namespace NorvoTra.Tests
       Assert.Equal(new[] { "ann:500", "bob:300", "player:0", "player:0", "player:0" }, Rows(StartGame()));
     }
 
+    [Fact]
+    public void LevelLastPlayed_IsTheCurrentLevelAfterRestart()
+    {
+      PlayerProfileManager manager = StartGame();
+      manager.SetMatchingMapIndex(Level);
+      manager.Save();
+
+      Assert.Equal(Level, StartGame().CurrentMap);
+    }
+
     [Theory]
     [InlineData(0, true, 0)]     // too low to enter
     [InlineData(500, false, 1)]  // only asked for its place (level complete), not entered

@@ -188,9 +188,10 @@ namespace NorvoTra.Game
             // Maintain high score table by removing population higher than 5.
             if(highScores[level].Count >= 5)
               highScores[level].RemoveRange(5, highScores[level].Count - 5);
+
+            Save();
           }
 
-          Save();
           return i + 1;  // returning position in list (which starts at zero)
         }
       }
@@ -330,7 +331,12 @@ namespace NorvoTra.Game
     {
     
       SaveExistingHighScores();
-      
+      playerProfile.CurrentMapIndex = currentMapIndex;
+
+      // No device when the player cancelled the selector: nothing is saved.
+      if (device == null)
+        return;
+
       // Create file on Storage device
       StorageContainer container = device.OpenContainer("GumDrop");
 
@@ -377,7 +383,14 @@ namespace NorvoTra.Game
       // Delete old profile
       playerProfile = new PlayerProfile();
       highScores = new Dictionary<string, List<HighScore>>(); 
-      
+
+      // No device when the player cancelled the selector: play on with new high scores.
+      if (device == null)
+      {
+        GenerateNewHighScoreTable();
+        return;
+      }
+
       // Open our game file
       StorageContainer container = device.OpenContainer("GumDrop");
       string filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"gumDrop.xml";
@@ -387,6 +400,7 @@ namespace NorvoTra.Game
         // Make a new player profile and high scores.
         playerProfile = new PlayerProfile();
         GenerateNewHighScoreTable();
+        container.Dispose();
         return;
       }
 
