@@ -51,6 +51,7 @@ namespace NorvoTra.System
         public void Update(GameTime gameTime)
         {
             songTime.Update(gameTime);
+            audioEngine.Update();
         }
 
         public void PlayWMA(string songPath, bool ignoreSongTime)
@@ -87,6 +88,7 @@ namespace NorvoTra.System
 
         public void PlayMusic(string name)
         {
+            StopMusic();
             currentMusic = soundBank.GetCue(name);
             currentMusic.Play();
         }

@@ -94,6 +94,7 @@ namespace NorvoTra.System
                 {
                     AddChatter(levelSpecificChatter[i]);
                     levelSpecificChatter.RemoveAt(i);
+                    i--;
                 }
             }
 
@@ -115,8 +116,8 @@ namespace NorvoTra.System
         {
             UpdateChatterStatus();
 
-            //There can only be 4
-            if (chatterList.Count >= 4)
+            //At most three lines fit in the chatter box
+            while (chatterList.Count >= 4)
             {
                 chatterList.RemoveAt(0);
             }
