@@ -158,28 +158,25 @@ namespace GameStateManagement
             titleOrigin = Vector2.Zero;
             titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
-            Vector2 drawPosition = titlePosition;
 
             titleOrigin.X = stringSize.X / 2;
-            DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
+            DrawText(bigFont, score, titlePosition, titleColor, 0, titleOrigin, titleScale);
 
             score = "Time Played: " + timeComplete;
             stringSize = bigFont.MeasureString(score);
 
             titleOrigin.X = stringSize.X / 2;
             titlePosition.Y += 50;
-            drawPosition = titlePosition;
 
-            DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
+            DrawText(bigFont, score, titlePosition, titleColor, 0, titleOrigin, titleScale);
 
             score = "Defense Percentage: " + (int)(GameScoreManager.Instance.DefensePercentage * 100) + "%";
             stringSize = bigFont.MeasureString(score);
 
             titleOrigin.X = stringSize.X / 2;
             titlePosition.Y += 50;
-            drawPosition = titlePosition;
 
-            DrawText(bigFont, score, drawPosition, titleColor, 0, titleOrigin, titleScale);
+            DrawText(bigFont, score, titlePosition, titleColor, 0, titleOrigin, titleScale);
             spriteBatch.End();
         }
     }

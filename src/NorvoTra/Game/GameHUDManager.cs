@@ -209,16 +209,15 @@ namespace NorvoTra.Game
         private void UpdateObjectives()
         {
             string message = "";
+            string[] split = GameLevelManager.Instance.MapDetails.WinCondition.Split(' ');
 
-            if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Collect") && GameLevelManager.Instance.MapDetails.WinCondition.Split(' ').Length > 1)
+            if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Collect") && split.Length > 1)
             {
-                string[] split = GameLevelManager.Instance.MapDetails.WinCondition.Split(' ');
                 int left = int.Parse(split[1]);
                 message =  GameLevelManager.Instance.MapDetails.WinCondition.Replace(split[1], (left - GamePlayer.Instance.GetDebrisCount()).ToString());
             }
-            else if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Survive") && GameLevelManager.Instance.MapDetails.WinCondition.Split(' ').Length > 1)
+            else if (GameLevelManager.Instance.MapDetails.WinCondition.Contains("Survive") && split.Length > 1)
             {
-                string[] split = GameLevelManager.Instance.MapDetails.WinCondition.Split(' ');
                 int left = int.Parse(split[1]);
                 message = GameLevelManager.Instance.MapDetails.WinCondition.Replace(split[1], (left - (int)GamePlayer.Instance.TotalTimePlayed.TotalSeconds).ToString());
             }

@@ -34,8 +34,7 @@ namespace NorvoTra.System
             // The stored host is what keeps the emitter alive, because Update reads the host's
             // position and rotation every frame and shuts the emitter off without one.
             this.host = host;
-            this.emitterOffSet.X = offset.X;
-            this.emitterOffSet.Y = offset.Y;
+            this.emitterOffSet = offset;
         }//enf of SetHost() method
 
         #region GameObject Virtuals
