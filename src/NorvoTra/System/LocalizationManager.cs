@@ -25,10 +25,10 @@ namespace NorvoTra.System
 
         public void Load(string path, ContentManager content)
         {
-            List<GameLoader.LanguageLoader> list = content.Load<List<GameLoader.LanguageLoader>>(path);
+            List<GameLoader.LanguageLoader> entries = content.Load<List<GameLoader.LanguageLoader>>(path);
             text = new Dictionary<string,string>();
 
-            foreach (GameLoader.LanguageLoader item in list)
+            foreach (GameLoader.LanguageLoader item in entries)
             {
                 text.Add(item.Id, item.Text);
             }

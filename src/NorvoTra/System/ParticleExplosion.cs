@@ -97,7 +97,7 @@ namespace NorvoTra.System
         {
             byte newAlpha = (byte)(255 - ((255 * currentTime) / maxLifeTime));
             spriteBatch.Draw(box, position, null, new Color(textureColor.R, textureColor.G, textureColor.B, newAlpha),
-                0, new Vector2((float)(box.Width / 2), (float)(box.Height / 2)),
+                0, new Vector2(box.Width / 2, box.Height / 2),
                 scale, SpriteEffects.None, 0);
         }
 

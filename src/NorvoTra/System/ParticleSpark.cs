@@ -75,9 +75,9 @@ namespace NorvoTra.System
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            byte color = (byte)(255 - 255 * currentTime / maxLifeTime);
+            byte alpha = (byte)(255 - 255 * currentTime / maxLifeTime);
 
-            spriteBatch.Draw(box, position, null, new Color(textureColor.R, textureColor.G, textureColor.B, color), rotation, new Vector2(box.Width / 2, box.Height / 2), scale, SpriteEffects.None, 0);
+            spriteBatch.Draw(box, position, null, new Color(textureColor.R, textureColor.G, textureColor.B, alpha), rotation, new Vector2(box.Width / 2, box.Height / 2), scale, SpriteEffects.None, 0);
         }
 
         public override void Destroy()

@@ -27,9 +27,9 @@ namespace NorvoTra.System {
         public T Fetch( Type objType ) {
             for ( int i = 0; i < _list.Count; i++ ) {
                 if ( _list[i].GetType() == objType ) {
-                    object item = _list[i];
+                    T item = _list[i];
                     _list.RemoveAt( i );
-                    return (T)item;
+                    return item;
                 }
             }
             return (T)Activator.CreateInstance( objType );
