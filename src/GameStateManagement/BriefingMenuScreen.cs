@@ -119,7 +119,6 @@ namespace GameStateManagement
                 position.Y += menuEntry.GetHeight(this) + 10;
             }
 
-            Vector2 tempTitlePos = font.MeasureString(menuTitle);
             titlePosition = new Vector2(descriptionPos.X, 50);
             titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
@@ -127,7 +126,6 @@ namespace GameStateManagement
 
             // Brief description
             String text = "Objective: ";
-            tempTitlePos = font.MeasureString(text+mapDetails.WinCondition);
             titlePosition = new Vector2(descriptionPos.X, 100);
             titleOrigin = Vector2.Zero;
             titleColor = new Color(255, 255, 255, (int)TransitionAlpha);

@@ -300,7 +300,7 @@ namespace GameStateManagement
 
             // Modify the alpha to fade out during transitions.
             color = new Color(color.R, color.G, color.B, screen.TransitionAlpha);
-            var shadowcolor = new Color(shadowColor.R, shadowColor.G, shadowColor.B, screen.TransitionAlpha);
+            var fadedShadowColor = new Color(shadowColor.R, shadowColor.G, shadowColor.B, screen.TransitionAlpha);
 
             // Draw text, centered on the middle of each line.
             ScreenManager screenManager = screen.ScreenManager;
@@ -325,7 +325,7 @@ namespace GameStateManagement
             if (displayText)
             {
                 // Draw text shadow so that it's legible over light things
-                spriteBatch.DrawString(font, text, new Vector2(newPosition.X + 2, newPosition.Y + 2), shadowcolor, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, text, new Vector2(newPosition.X + 2, newPosition.Y + 2), fadedShadowColor, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
 
                 // Now draw the text itself over top of the shadow
                 spriteBatch.DrawString(font, text, newPosition, new Color(textColor.R, textColor.G, textColor.B, screen.TransitionAlpha), 0, Vector2.Zero, scale, SpriteEffects.None, 0);

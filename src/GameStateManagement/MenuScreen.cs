@@ -92,11 +92,11 @@ namespace GameStateManagement {
 		/// (200,40) give a rectangle covering x 300..500 and y 230..270. It always returns false
 		/// under controller input, so hovering never steals the selection from a gamepad.
 		/// </summary>
-		protected bool isMenuCollision(int menuEntry) {
-			if (GameInputManager.Instance.InputType == InputType.Controller || menuEntry < 0) return false;
-			Rectangle menuRectangle = new Rectangle((int)menuEntries[menuEntry].Position.X - (int)menuEntries[menuEntry].Dimensions.X / 2,
-													(int)menuEntries[menuEntry].Position.Y - (int)menuEntries[menuEntry].Dimensions.Y / 2,
-													(int)(menuEntries[menuEntry].Dimensions.X), (int)(menuEntries[menuEntry].Dimensions.Y));
+		protected bool isMenuCollision(int entryIndex) {
+			if (GameInputManager.Instance.InputType == InputType.Controller || entryIndex < 0) return false;
+			Rectangle menuRectangle = new Rectangle((int)menuEntries[entryIndex].Position.X - (int)menuEntries[entryIndex].Dimensions.X / 2,
+													(int)menuEntries[entryIndex].Position.Y - (int)menuEntries[entryIndex].Dimensions.Y / 2,
+													(int)(menuEntries[entryIndex].Dimensions.X), (int)(menuEntries[entryIndex].Dimensions.Y));
 
 			return menuRectangle.Contains(new Point(GameInputManager.Instance.Input.CurrentMouseState.X, GameInputManager.Instance.Input.CurrentMouseState.Y));
 		}

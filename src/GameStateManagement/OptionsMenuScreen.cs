@@ -94,7 +94,7 @@ namespace GameStateManagement
         void InputTypeMenuEntrySelected(object sender, EventArgs e)
         {
             // Toggles between Controller and None; any other starting value becomes Controller.
-            inputType = (InputType)(InputType.Controller==inputType?InputType.None:InputType.Controller);
+            inputType = InputType.Controller==inputType?InputType.None:InputType.Controller;
             SetMenuEntryText();
         }
 
