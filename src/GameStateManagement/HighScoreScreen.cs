@@ -69,8 +69,8 @@ namespace GameStateManagement
             Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
             Vector2 menuPosition = viewportSize / 2;
 
-            Vector2 scorePosition = new Vector2(((viewport.Width / 2) - 100), 100);
-            Vector2 namePosition = scorePosition;
+            Vector2 rankPosition = new Vector2(((viewport.Width / 2) - 100), 100);
+            Vector2 namePosition = rankPosition;
 
             Vector2 titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 50);
             Vector2 titleOrigin = Vector2.Zero;
@@ -94,14 +94,14 @@ namespace GameStateManagement
             namePosition.X = namePosition.X + 30;
 
             color = new Color(255, 255, 255, (int)TransitionAlpha);
-            string s;
+            string scoreLine;
 
             for (int i = 0; i < 5; i++)
             {
-                s = highScoreList[i].Name + " " + highScoreList[i].Score;
-                DrawText(bigFont, s, namePosition, color, 0, Vector2.Zero, 1f);
-                DrawText(bigFont, (i + 1).ToString () + ".", scorePosition, color, 0, Vector2.Zero, 1f);
-                scorePosition.Y = scorePosition.Y + 50;
+                scoreLine = highScoreList[i].Name + " " + highScoreList[i].Score;
+                DrawText(bigFont, scoreLine, namePosition, color, 0, Vector2.Zero, 1f);
+                DrawText(bigFont, (i + 1).ToString () + ".", rankPosition, color, 0, Vector2.Zero, 1f);
+                rankPosition.Y = rankPosition.Y + 50;
                 namePosition.Y = namePosition.Y + 50;
             }
 

@@ -104,22 +104,22 @@ namespace GameStateManagement
             Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
             Vector2 centerPosition = viewportSize / 2;
 
-            Vector2 positionName = new Vector2(viewport.Width / 2 - 100, 100.0f);
-            Vector2 positionScore = positionName;
+            Vector2 rankPosition = new Vector2(viewport.Width / 2 - 100, 100.0f);
+            Vector2 namePosition = rankPosition;
 
             Vector2 position = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 50.0f);
-            Vector2 vectorOrigin = Vector2.Zero;
+            Vector2 messageOrigin = Vector2.Zero;
 
             Color fontColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
-            vectorOrigin.X = bigFont.MeasureString(message).X / 2;
+            messageOrigin.X = bigFont.MeasureString(message).X / 2;
 
-            position.X = position.X - vectorOrigin.X;
+            position.X = position.X - messageOrigin.X;
             position.Y = position.Y - (transitionOffset * 100);
             centerPosition.Y = 500f;
 
             //offset so that the score list is better placed
-            positionScore.X = positionScore.X + 30;
+            namePosition.X = namePosition.X + 30;
 
             Color colorFlash = new Color(255, 255, 255, (int)TransitionAlpha);
 
@@ -141,23 +141,23 @@ namespace GameStateManagement
                     if (place - 1 == i)
                     {
                         colorFlash = new Color(10, 10, 255, (int)TransitionAlpha);
-                        DrawText(bigFont, (i + 1).ToString() + ".", positionName, colorFlash);
+                        DrawText(bigFont, (i + 1).ToString() + ".", rankPosition, colorFlash);
 
-                        textInputEntry.Draw(spriteBatch, bigFont, positionScore, colorFlash);
+                        textInputEntry.Draw(spriteBatch, bigFont, namePosition, colorFlash);
                     }
                     else
                     {
                         colorFlash = new Color(255, 255, 255, (int)TransitionAlpha);
-                        DrawText(bigFont, (i + 1).ToString() + ".", positionName, colorFlash);
+                        DrawText(bigFont, (i + 1).ToString() + ".", rankPosition, colorFlash);
 
                         //our high score list
                         string scoreLine = highScoreList[i].Name + " " + highScoreList[i].Score;
 
-                        DrawText(bigFont, scoreLine, positionScore, colorFlash);
+                        DrawText(bigFont, scoreLine, namePosition, colorFlash);
                     }
 
-                    positionName.Y = positionName.Y + 50;
-                    positionScore.Y = positionScore.Y + 50;
+                    rankPosition.Y = rankPosition.Y + 50;
+                    namePosition.Y = namePosition.Y + 50;
                 }
 
                 //draw button
