@@ -50,10 +50,10 @@ namespace NorvoTra.Game
 
             if (chargeInterval.IsTriggered(true) && canFire)
             {
-                ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed * chargeMultiplier);
+                ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed * chargeMultiplier);
             }
 
-            ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed);
+            ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
             base.Update(gameTime);
         }
     }

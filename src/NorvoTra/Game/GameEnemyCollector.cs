@@ -61,7 +61,7 @@ namespace NorvoTra.Game
             if (target != null)
             {
                 rotationRadians = (float)GetRadianBetween2Vectors(body.Position, target.GetPosition());
-                ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed);
+                ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
             }
 
             base.Update(gameTime);

@@ -28,8 +28,8 @@ namespace NorvoTra.Game
             {
                 spawnTime = (enemies[i].TimeToSpawn * timePrepad) + RandomManager.Instance.Random.Next(randTimeMin, randTimeMax);
 
-                GameEnemyObject o = (GameEnemyObject)Activator.CreateInstance(Type.GetType("NorvoTra.Game." + enemies[i].EnemyType));
-                gEM.AddEnemy(o, enemies[i].Position, spawnTime);
+                GameEnemyObject enemy = (GameEnemyObject)Activator.CreateInstance(Type.GetType("NorvoTra.Game." + enemies[i].EnemyType));
+                gEM.AddEnemy(enemy, enemies[i].Position, spawnTime);
             }
         }
 

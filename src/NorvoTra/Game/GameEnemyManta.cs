@@ -60,7 +60,7 @@ namespace NorvoTra.Game
 			distanceToTarget = Vector2.Distance(body.Position, GameBase.Instance.GetPosition());
 			if (distanceToTarget > distanceToHoldAwayFromTarget)
 			{
-				ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed);
+				ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
 			}
 			
 			base.Update(gameTime);

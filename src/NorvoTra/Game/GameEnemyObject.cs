@@ -414,21 +414,21 @@ namespace NorvoTra.Game
 		{
             //calculate value with link bonus
             string message = "";
-            int objectValue = 0;
+            int points = 0;
             //develop score popup
             if (isLinked)
             {
-                objectValue = (int)(base.objectValue * 10 * 1.2f);
-                message = objectValue.ToString() + "(20% bonus)";                    
+                points = (int)(base.objectValue * 10 * 1.2f);
+                message = points.ToString() + "(20% bonus)";                    
             }
             else
             {
-                objectValue = (int)(base.objectValue * 10);
-                message = objectValue.ToString();
+                points = base.objectValue * 10;
+                message = points.ToString();
             }
 
             //set score
-            GameScoreManager.Instance.Score += objectValue;
+            GameScoreManager.Instance.Score += points;
 
             GameHUDManager.Instance.AddTextPopUp(body.Position, message, Color.Gold, 1500, 1.5f);                
 

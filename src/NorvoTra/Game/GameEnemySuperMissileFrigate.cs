@@ -210,12 +210,12 @@ namespace NorvoTra.Game
 			if (distanceToBase > distanceFromBase)
 			{
 				// move
-				ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed);
+				ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
 			}
 			else
 			{
 				// Back up?  If we don't, we can get stuck
-				ApplyForce(GetVectorFromRadian(rotationRadians) * (float)(-movementSpeed));
+				ApplyForce(GetVectorFromRadian(rotationRadians) * -movementSpeed);
 			}
 
 			base.Update(gameTime);

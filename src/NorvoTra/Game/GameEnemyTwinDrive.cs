@@ -68,11 +68,11 @@ namespace NorvoTra.Game
 
             if (distanceToBase > distanceToHoldAwayFromBase)
             {
-                ApplyForce(GetVectorFromRadian(rotationRadians) * (float)movementSpeed);
+                ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
             }
             else
             {
-                ApplyForce(GetVectorFromRadian(rotationRadians) * (float)-movementSpeed);
+                ApplyForce(GetVectorFromRadian(rotationRadians) * -movementSpeed);
             }
 
             base.Update(gameTime);
