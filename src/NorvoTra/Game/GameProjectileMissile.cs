@@ -17,7 +17,7 @@ namespace NorvoTra.Game
         TimePair lifeTime = new TimePair(5000);
         Random randomGenerator;
         ParticleEmitter particleEmitter;
-        ParticleEmitter particleEmitter2;
+        ParticleEmitter crescentEmitter;
         int explosionRadius = 50;
         int explosionVelocity = 200;
         int minVelocity = 200;
@@ -29,12 +29,12 @@ namespace NorvoTra.Game
         public override void Explode()
         {
             //find enemies close by. Apply force to all
-            List<GameObject> list = gameEnemyManager.GetListOfEnemiesWithinRadiusOf(body.Position, explosionRadius);
+            List<GameObject> enemiesAround = gameEnemyManager.GetListOfEnemiesWithinRadiusOf(body.Position, explosionRadius);
             float bearing = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < enemiesAround.Count; i++)
             {
-                bearing = (float)GetRadianBetween2Vectors(body.Position, list[i].GetPosition());
-                list[i].ApplyForce(GetVectorFromRadian(bearing) * explosionVelocity);
+                bearing = (float)GetRadianBetween2Vectors(body.Position, enemiesAround[i].GetPosition());
+                enemiesAround[i].ApplyForce(GetVectorFromRadian(bearing) * explosionVelocity);
             }
 
             ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 600, Color.White);
@@ -46,7 +46,7 @@ namespace NorvoTra.Game
         public override void Destroy()
         {
             particleEmitter.Active = false;
-            particleEmitter2.Active = false;
+            crescentEmitter.Active = false;
             base.Destroy();
         }
 
@@ -54,7 +54,7 @@ namespace NorvoTra.Game
         {
             base.Initialize(physicsSimulator, content);
             LoadBodyGeomAndContent("Projectiles/Missile", physicsSimulator, content);
-            particleEmitter2 = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterExplosion(this, Vector2.Zero, 30, ExplosionType.CrescentSmall, 500));
+            crescentEmitter = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterExplosion(this, Vector2.Zero, 30, ExplosionType.CrescentSmall, 500));
             particleEmitter = ParticleManager.Instance.AddParticleEmitter(new ParticleEmitterLine(this, Vector2.Zero, 1, new Color(40, 25, 235, 150), 0));
             damage = 20;
             lifeTime.Reset();
@@ -99,7 +99,7 @@ namespace NorvoTra.Game
                 !noEnemy)
             {
                 particleEmitter.IsSpewing = true;
-                particleEmitter2.IsSpewing = true;
+                crescentEmitter.IsSpewing = true;
                 
                 float bearing = (float)GetRadianBetween2Vectors(body.Position, enemyTarget.GetPosition());
                 body.Rotation = bearing ;
