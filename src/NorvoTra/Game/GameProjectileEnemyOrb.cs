@@ -40,7 +40,7 @@ namespace NorvoTra.Game
             if (Active)
             {
                 spriteBatch.Draw(spinningorb, body.Position, null, textureColor, rotation,
-                 new Vector2((float)(spinningorb.Width / 2), (float)(spinningorb.Height / 2)),
+                 new Vector2(spinningorb.Width / 2, spinningorb.Height / 2),
                  1, SpriteEffects.None, 0f);
             }
         }

@@ -170,7 +170,7 @@ namespace NorvoTra.Game
             {
                 if (turnCoat)
                 {
-                    enemyTarget = (GameObject)GameEnemyManager.Instance.FindNearestEnemy(body.Position);
+                    enemyTarget = GameEnemyManager.Instance.FindNearestEnemy(body.Position);
                 }
                 else
                 {

@@ -23,7 +23,7 @@ namespace NorvoTra.Game
         {
             // The spark's angle is a random whole number of degrees from 0 to 359, converted to
             // radians.
-            ParticleManager.Instance.AddParticleSpark(this.body.Position, (float)MathHelper.ToRadians((float)(RandomManager.Instance.Random.Next(0, 360))), Color.CornflowerBlue);
+            ParticleManager.Instance.AddParticleSpark(this.body.Position, MathHelper.ToRadians(RandomManager.Instance.Random.Next(0, 360)), Color.CornflowerBlue);
             base.Explode();
         }
 

@@ -56,11 +56,11 @@ namespace NorvoTra.Game
         /// </summary>
         public override void SetTarget()
         {
-            targetGameObject = (GameObject)GameEnemyManager.Instance.FindNearestEnemy(position);
+            targetGameObject = GameEnemyManager.Instance.FindNearestEnemy(position);
 
             if (targetGameObject == null || ((GameEnemyObject)targetGameObject).IsLinked)
             {
-                targetGameObject = (GameObject)GameGumDropManager.Instance.FindNearestHarvestableGumDropThatIsNotLinked(position);
+                targetGameObject = GameGumDropManager.Instance.FindNearestHarvestableGumDropThatIsNotLinked(position);
             }
         }
 

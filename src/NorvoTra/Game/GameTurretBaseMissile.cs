@@ -46,7 +46,7 @@ namespace NorvoTra.Game
         /// </summary>
         public override void SetTarget()
         {
-            targetGameObject = (GameObject)GameEnemyManager.Instance.FindNearestEnemy(host.GetPosition());
+            targetGameObject = GameEnemyManager.Instance.FindNearestEnemy(host.GetPosition());
         }
 
         #endregion

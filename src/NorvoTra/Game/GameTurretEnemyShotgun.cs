@@ -47,7 +47,7 @@ namespace NorvoTra.Game
 
                 // Random.Next excludes its upper bound, so the turn is a whole number of degrees
                 // from -45 to 44.
-                this.shotRotation += MathHelper.ToRadians((float)RandomManager.Instance.Random.Next(-45, 45));
+                this.shotRotation += MathHelper.ToRadians(RandomManager.Instance.Random.Next(-45, 45));
                 
                 // The pellet's aim point is 100 times the direction vector away from the turret. For
                 // example, a base angle of 0 with a roll of 30 sends the pellet along 30 degrees.
