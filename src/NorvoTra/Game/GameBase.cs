@@ -155,7 +155,7 @@ namespace NorvoTra.Game
             }
         }
         float scale = 0f;
-        byte visibilityAlpha = (byte)0;
+        byte visibilityAlpha = 0;
 
         public bool IsPlayerInDockingAreaOfBase()
         {
@@ -206,7 +206,7 @@ namespace NorvoTra.Game
                         launchPlayer = true;
                         isDeploying = false;
                         isDeployed = true;
-                        visibilityAlpha = (byte)255;
+                        visibilityAlpha = 255;
                         scale = 1f;
                     }
                 }
@@ -241,7 +241,7 @@ namespace NorvoTra.Game
                         body.Enabled = false;
                         geom.CollisionEnabled = false;
                         isDeployed = false;
-                        visibilityAlpha = (byte)0;
+                        visibilityAlpha = 0;
                         scale = 0f;
                         this.DisableBase();
                         GamePlayer.Instance.DisablePlayer();
@@ -260,7 +260,7 @@ namespace NorvoTra.Game
         public void CycleBaseOrders()
         {
             targetObject = null;
-            baseOrders = (BaseOrders)(((int)baseOrders + 1) % 4);
+            baseOrders = (BaseOrders)(((int)baseOrders + 1) % (int)BaseOrders.TotalNumber);
         }
 
         public void CreateBodyandGeomWith2DTextureGeom(PhysicsSimulator physicsSimulator)

@@ -156,8 +156,7 @@ namespace NorvoTra.Game
             }
             if (geometry2.Tag.GetType().BaseType == typeof(GameProjectileObjectEnemy))
             {
-                GameProjectileObjectEnemy goe = (GameProjectileObjectEnemy)geometry2.Tag;
-                if (goe.TurnCoat)
+                if (((GameProjectileObjectEnemy)geometry2.Tag).TurnCoat)
                 {
                     return false;
                 }

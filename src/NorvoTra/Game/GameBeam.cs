@@ -188,10 +188,8 @@ namespace NorvoTra.Game
         public Vector2 GetRealPosition()
         {
             Vector2 dummyBeamOriginVector = GetVectorFromRadian(body.Rotation);
-            dummyBeamOriginVector *= (float)(-box.Width / 2);
-            Vector2 finalVector = body.Position - (dummyBeamOriginVector * 2);
-
-            return finalVector;
+            dummyBeamOriginVector *= -box.Width / 2;
+            return body.Position - (dummyBeamOriginVector * 2);
         }
 
         // We need to update our x, y origin to match that of our host, whether it's a base or a player
@@ -199,7 +197,7 @@ namespace NorvoTra.Game
         {
             // Determine how far we need to extend our ray to connect to the base/player
             Vector2 dummyBeamOriginVector = GetVectorFromRadian(body.Rotation);
-            dummyBeamOriginVector *= (float)(box.Width / 2);
+            dummyBeamOriginVector *= box.Width / 2;
 
             // Set the beam transparently to the origin, which should be base/player
             body.Position = position + dummyBeamOriginVector;

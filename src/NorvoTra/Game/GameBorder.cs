@@ -59,7 +59,7 @@ namespace NorvoTra.Game
             this.borderWidth = borderWidth;
             this.position = position;
 
-            playableArea = new Rectangle((int)position.X - ((int)width / 2), (int)position.Y - ((int)height / 2), this.width - borderWidth * 2, this.height - borderWidth * 2);
+            playableArea = new Rectangle((int)position.X - (width / 2), (int)position.Y - (height / 2), this.width - borderWidth * 2, this.height - borderWidth * 2);
 
             upperLeft = new Vector2(playableArea.Left, playableArea.Top);
             upperRight = new Vector2(playableArea.Right, playableArea.Top);

@@ -264,7 +264,7 @@ namespace NorvoTra.Game
                     , null
                     , color
                     , rotation
-                    , new Vector2((float)(field.Width / 2), (float)(field.Height / 2))
+                    , new Vector2(field.Width / 2, field.Height / 2)
                     , scale
                     , SpriteEffects.None
                     , 0f);

@@ -577,9 +577,7 @@ namespace NorvoTra.Game
         GameBase.Instance.CycleBaseOrders();
 
       // Right hand trigger:  Pews the secondary array (right gun)
-      GamePadTriggers triggers = input.Input.CurrentGamePadState.Triggers;
-
-      if (triggers.Right >= .2)
+      if (input.Input.CurrentGamePadState.Triggers.Right >= .2)
       {
         FireSecondaryWeapon(gametime);
       }
