@@ -134,15 +134,15 @@ namespace NorvoTra.Game
         /// <param name="position">Position of the gum drops.</param>
         public void AddGumDropExplosion(Vector2 position, int value)
         {
-            int zone = 7;
+            int lowestValue = (int)GumDropType.Small;
             int gumDropRandom = 0;
             //dirty lame ass way of splitting the value down into 3 different object
             //will result in some leftover spawn objects but that don't bother anyone right?
-            while (value >= zone)
+            while (value >= lowestValue)
             {
                 gumDropRandom = RandomManager.Instance.Random.Next(0, gumDropValues.Count);
 
-                if(value == zone)//just incase our value remain is equal to the lowest value then we should try to create it :P
+                if(value == lowestValue)//just incase our value remain is equal to the lowest value then we should try to create it :P
                 {
                     GameGumDrop gameGumDrop = AddGumDrop(position, (GumDropType)gumDropValues[0]);
                     gameGumDrop.RandomDirection(rand);
@@ -212,13 +212,13 @@ namespace NorvoTra.Game
                 GameGumDrop nearestGumDrop = gumDropList[0];
                 float tempDistance = 0.0f;
                 float minDistance = float.MaxValue;
-                bool noneLinked = false;
+                bool foundUnlinked = false;
 
                 for (int i = 0; i < gumDropList.Count; i++)
                 {
                     if (!gumDropList[i].IsLinked)
                     {
-                        noneLinked = true;
+                        foundUnlinked = true;
                         tempDistance = Vector2.Distance(gumDropList[i].GetPosition(), position);
                         if (tempDistance < minDistance)
                         {
@@ -227,7 +227,7 @@ namespace NorvoTra.Game
                         }
                     }
                 }
-                if (noneLinked)
+                if (foundUnlinked)
                 {
                     return nearestGumDrop;
                 }
@@ -279,9 +279,9 @@ namespace NorvoTra.Game
             this.content = content;
             gumDropList.Clear();
             powerUpList.Clear();
-            gumDropValues.Add(7);
-            gumDropValues.Add(25);
-            gumDropValues.Add(55);
+            gumDropValues.Add((int)GumDropType.Small);
+            gumDropValues.Add((int)GumDropType.Medium);
+            gumDropValues.Add((int)GumDropType.Large);
 
             gumDropPool = new Pool<GameGumDrop>();
             for (int i = 0; i < 100; i++)

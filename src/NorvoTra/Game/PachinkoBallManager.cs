@@ -109,13 +109,13 @@ namespace NorvoTra.Game
                 return null;
             PachinkoBall pcb = pachinkoBallList[0];
             float distance = 0;
-            float maxDist = float.MaxValue;
+            float minDist = float.MaxValue;
             for (int i = 0; i < pachinkoBallList.Count; i++)
             {
                 distance = Vector2.Distance(pachinkoBallList[i].GetPosition(), position);
-                if (distance < maxDist)
+                if (distance < minDist)
                 {
-                    maxDist = distance;
+                    minDist = distance;
                     pcb = pachinkoBallList[i];
                 }
             }
