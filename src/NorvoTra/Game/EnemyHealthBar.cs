@@ -13,8 +13,8 @@ namespace NorvoTra.Game
 
         Vector2 startPosition;
         Vector2 endPosition;
-        Vector2 startPosition2;
-        Vector2 endPosition2;
+        Vector2 startPositionBG;
+        Vector2 endPositionBG;
 
         public void Initialize(ContentManager content, string texture, string textureBG, Color color, Vector2 startPosition)
         {
@@ -30,7 +30,7 @@ namespace NorvoTra.Game
         public void Draw(SpriteBatch spriteBatch, GameEnemyObject enemy)
         {
             Vector2 blockSize = new Vector2(100, 100);
-            int line = (int) (((float)enemy.Health / (float)enemy.MaxEnemyHealth) * 50);
+            int line = (int) (((float)enemy.Health / enemy.MaxEnemyHealth) * 50);
 
             startPosition = enemy.GetPosition();
             startPosition.Y -= blockSize.Y/2;
@@ -40,15 +40,15 @@ namespace NorvoTra.Game
             endPosition.X += line/2;
 
 
-            startPosition2 = startPosition;
-            startPosition2.Y -= 2;
-            startPosition2.X -= 2;
+            startPositionBG = startPosition;
+            startPositionBG.Y -= 2;
+            startPositionBG.X -= 2;
 
-            endPosition2 = endPosition;
-            endPosition2.Y -= 2;
-            endPosition2.X += 2;
+            endPositionBG = endPosition;
+            endPositionBG.Y -= 2;
+            endPositionBG.X += 2;
 
-            brushBG.Draw(spriteBatch, startPosition2, endPosition2);
+            brushBG.Draw(spriteBatch, startPositionBG, endPositionBG);
             brush.Draw(spriteBatch, startPosition, endPosition);
         }
     }

@@ -89,8 +89,8 @@ namespace NorvoTra.Game
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(box, body.Position, null, new Color((byte)(255.0f * (float)objectValue / (float)maxObjectValue),
-                (byte)(255.0f * (float)objectValue / (float)maxObjectValue), (byte)(255.0f * (float)objectValue / (float)maxObjectValue)),
+            spriteBatch.Draw(box, body.Position, null, new Color((byte)(255.0f * objectValue / maxObjectValue),
+                (byte)(255.0f * objectValue / maxObjectValue), (byte)(255.0f * objectValue / maxObjectValue)),
                 body.Rotation, new Vector2(box.Width / 2, box.Height / 2), scale, SpriteEffects.None, 0);
             link.Draw(spriteBatch);
         }
