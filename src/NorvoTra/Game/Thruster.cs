@@ -57,7 +57,7 @@ namespace NorvoTra.Game
         }
         public void Initialize(ContentManager content)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < thrusters.Length; i++)
             {
                 thrusters[i] = new Thrust();
             }
@@ -81,7 +81,7 @@ namespace NorvoTra.Game
         }
         public void Draw(SpriteBatch spriteBatch)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < thrusters.Length; i++)
             {
                 if (thrusters[i].Active)
                 {
@@ -97,7 +97,7 @@ namespace NorvoTra.Game
         public void Update(GameTime gameTime)
         {
             GamePlayer.Instance.GetRotation();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < thrusters.Length; i++)
             {
                 if (thrusters[i].Active)
                 {
