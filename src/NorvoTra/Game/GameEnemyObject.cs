@@ -418,12 +418,12 @@ namespace NorvoTra.Game
             //develop score popup
             if (isLinked)
             {
-                points = (int)(base.objectValue * 10 * 1.2f);
+                points = (int)(objectValue * 10 * 1.2f);
                 message = points.ToString() + "(20% bonus)";                    
             }
             else
             {
-                points = base.objectValue * 10;
+                points = objectValue * 10;
                 message = points.ToString();
             }
 
